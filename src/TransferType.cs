@@ -1,0 +1,9 @@
+namespace IxroTra
+{
+	public enum TransferType
+	{
+		Post,
+		Soap
+	}
+
+}

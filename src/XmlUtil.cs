@@ -1,0 +1,9 @@
+namespace IxroTra
+{
+	class XmlUtil
+	{
+		public XmlUtil()
+		{
+		}
+	}
+}
