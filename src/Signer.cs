@@ -49,7 +49,7 @@ namespace IxroTra
         byte[] hashedData = GetHashData(message);
         Logger.Log("sign_4");     
 
-        byte[] signedData = rsa.SignData(hashedData, typeof(SHA1));
+        byte[] signedData = rsa.SignData(hashedData, "SHA1");
         Logger.Log("sign_5");     
         return signedData;
       }
