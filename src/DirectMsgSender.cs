@@ -181,11 +181,16 @@ namespace IxroTra
             try
             {
                 var result = res.orignalMsg;
-                if (res.bodyEncrypt == "1")
+                if (res.bodyEncrypt == "1" && res.bodyZip != "1")
                     result = IxroTra.Encryptor.DecryptToString(res.orignalMsg, transparamters.signPfxPath,
                         transparamters.signPfxPwd);
                 if (res.bodyZip == "1")
-                    result = IxroTra.StrUtil.BytesToStr(IxroTra.Zipper.DeCompress(IxroTra.StrUtil.StrToBytes(result)));
+                {
+                    var zipped = res.bodyEncrypt == "1"
+                        ? IxroTra.Encryptor.DecryptToBytes(res.orignalMsg, transparamters.signPfxPath, transparamters.signPfxPwd)
+                        : IxroTra.StrUtil.strToToHexByte(result);
+                    result = IxroTra.StrUtil.BytesToStr(IxroTra.Zipper.DeCompress(zipped));
+                }
                 res.msg = result;
             }
             catch { }

@@ -610,15 +610,15 @@ namespace IxroTra.Entity
 			if (!string.IsNullOrEmpty(this.subdate))
 				sbuilder.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(this.subdate));
 			if (!string.IsNullOrEmpty(this.outid))
-				sbuilder.AppendFormat("<transno>{0}</transno>\r\n", SecurityElement.Escape(this.outid));
+				sbuilder.AppendFormat("<outid>{0}</outid>\r\n", SecurityElement.Escape(this.outid));
 			if (!string.IsNullOrEmpty(this.corpno))
 				sbuilder.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(this.corpno));
 			if (!string.IsNullOrEmpty(this.transcode))
 				sbuilder.AppendFormat("<transcode>{0}</transcode>\r\n", SecurityElement.Escape(this.transcode));
 			if (!string.IsNullOrEmpty(this.productcode))
-				sbuilder.AppendFormat("<productcode></productcode>\r\n", this.productcode);
+				sbuilder.AppendFormat("<productcode>{0}</productcode>\r\n", SecurityElement.Escape(this.productcode));
 			if (!string.IsNullOrEmpty(this.feeitem))
-				sbuilder.AppendFormat("<feeitem></feeitem>\r\n", this.feeitem);
+				sbuilder.AppendFormat("<feeitem>{0}</feeitem>\r\n", SecurityElement.Escape(this.feeitem));
 			if (!string.IsNullOrEmpty(this.paybankno))
 				sbuilder.AppendFormat("<paybankno>{0}</paybankno>\r\n", SecurityElement.Escape(this.paybankno));
 			if (!string.IsNullOrEmpty(this.payaccbankno))
@@ -631,12 +631,10 @@ namespace IxroTra.Entity
 				sbuilder.AppendFormat("<acpbankno>{0}</acpbankno>\r\n", SecurityElement.Escape(this.acpbankno));
 			if (!string.IsNullOrEmpty(this.acpaccbankno))
 				sbuilder.AppendFormat("<acpaccbankno>{0}</acpaccbankno>\r\n", SecurityElement.Escape(this.acpaccbankno));
-			// This element is also written without content, for the same reason as productcode
-			// above.
 			if (!string.IsNullOrEmpty(this.acpaccno))
-				sbuilder.AppendFormat("<acpaccno></acpaccno>\r\n", this.acpaccno);
+				sbuilder.AppendFormat("<acpaccno>{0}</acpaccno>\r\n", SecurityElement.Escape(this.acpaccno));
 			if(!string.IsNullOrEmpty(this.acpaccname))
-				sbuilder.AppendFormat("<acpaccname></acpaccname>\r\n", this.acpaccname);
+				sbuilder.AppendFormat("<acpaccname>{0}</acpaccname>\r\n", SecurityElement.Escape(this.acpaccname));
 			if (!string.IsNullOrEmpty(this.currency))
 				sbuilder.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(this.currency));
 			// A zero amount leaves the element out, the same as an unset string. Negative amounts

@@ -227,8 +227,8 @@ namespace IxroTra.Entity
         public string ToMsgString()
         {
             // Elements are written in this fixed order, one per line, and the order of the appends
-            // decides their order in the message. merchantid, merchantname, industrycode and
-            // validate are never written, so setting them has no effect on the message.
+            // decides their order in the message. validate is never written, so setting it has no
+            // effect on the message.
             StringBuilder strb = new StringBuilder();
             // The declaration says UTF-8, but this method returns a .NET string. Whoever turns it
             // into bytes must use UTF-8 for the declaration to hold.
@@ -312,6 +312,12 @@ namespace IxroTra.Entity
                 strb.AppendFormat("<idnum>{0}</idnum>\r\n", this.idnum);
             if (!string.IsNullOrEmpty(this.wrkdate))
                 strb.AppendFormat("<wrkdate>{0}</wrkdate>\r\n", this.wrkdate);
+            if (!string.IsNullOrEmpty(this.merchantid))
+                strb.AppendFormat("<merchantid>{0}</merchantid>\r\n", this.merchantid);
+            if (!string.IsNullOrEmpty(this.merchantname))
+                strb.AppendFormat("<merchantname>{0}</merchantname>\r\n", this.merchantname);
+            if (!string.IsNullOrEmpty(this.industrycode))
+                strb.AppendFormat("<industrycode>{0}</industrycode>\r\n", this.industrycode);
             // The root is closed without a trailing line break, so the message ends exactly at the
             // closing tag.
             strb.Append("</PosTpactivePay>");
@@ -498,10 +504,21 @@ namespace IxroTra.Entity
                                 }
                                 if (xml.Name == "wrkdate")
                                 {
-                                    // wrkdate is the last field read. A reply with duplicate
-                                    // elements keeps the value of the last one, because each match
-                                    // overwrites the field.
+                                    // A reply with duplicate elements keeps the value of the last
+                                    // one, because each match overwrites the field.
                                     entity.wrkdate = xml.ReadElementContentAsString();
+                                }
+                                if (xml.Name == "merchantid")
+                                {
+                                    entity.merchantid = xml.ReadElementContentAsString();
+                                }
+                                if (xml.Name == "merchantname")
+                                {
+                                    entity.merchantname = xml.ReadElementContentAsString();
+                                }
+                                if (xml.Name == "industrycode")
+                                {
+                                    entity.industrycode = xml.ReadElementContentAsString();
                                 }
                             }
                         }

@@ -24,10 +24,9 @@ namespace IxroTra.Response
         public int totalnum { get; set; }
 
         /// <summary>
-        /// Private, so the parsed list is not reachable from outside this class. It stays null when
-        /// the reply has no "details" element.
+        /// The parsed movements. It stays null when the reply has no "details" element.
         /// </summary>
-        private System.Collections.Generic.List<AcctDetailDetail> details { get; set; }
+        public System.Collections.Generic.List<AcctDetailDetail> details { get; set; }
 
         #endregion
 

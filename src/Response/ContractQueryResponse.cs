@@ -22,7 +22,7 @@ namespace IxroTra.Response {
         }
 
         //明细数据
-        private List<ContractResponseDetail> details {
+        public List<ContractResponseDetail> details {
             get { return _details; }
             set { _details = value; }
         }
