@@ -21,16 +21,18 @@ namespace IxroTra.Tests
             return new MsgHeader { msgType = "AcctVerify", version = "1.0", zipType = zipType, returnEncrypt = returnEncrypt };
         }
 
+        public static TheoryData<string, bool> ReplyForms = new TheoryData<string, bool>
+        {
+            { "0", false }, { "0", true }, { "1", false }, { "1", true }
+        };
+
         static AcctVerifyEntity Account()
         {
             return new AcctVerifyEntity { subdate = "20261213", outid = "T1", acctno = "6222001", acctname = "Zhang & San" };
         }
 
         [Theory]
-        [InlineData("0", false)]
-        [InlineData("0", true)]
-        [InlineData("1", false)]
-        [InlineData("1", true)]
+        [MemberData(nameof(ReplyForms))]
         public void MsgSenderReadsEachReplyForm(string zipType, bool returnEncrypt)
         {
             var response = new AcctVerifyResponse();
@@ -42,10 +44,7 @@ namespace IxroTra.Tests
         }
 
         [Theory]
-        [InlineData("0", false)]
-        [InlineData("0", true)]
-        [InlineData("1", false)]
-        [InlineData("1", true)]
+        [MemberData(nameof(ReplyForms))]
         public void DirectMsgSenderReadsEachReplyForm(string zipType, bool returnEncrypt)
         {
             var response = new AcctVerifyResponse();
