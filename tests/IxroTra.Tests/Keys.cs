@@ -3,6 +3,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 
+// Library and stand-in alike append to one log file that nothing locks: run one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IxroTra.Tests
 {
     /// <summary>The test keys from stubs/certs, and one gateway stand-in for the whole run.</summary>
