@@ -64,7 +64,7 @@ namespace IxroTra
 
             var signPfxPwd = transparamters.signPfxPwd;
 
-            var zip = header.zipType != "0";
+            var zip = header.zipType != "0" && !string.IsNullOrEmpty(header.zipType);
 
             var encrypt = transparamters.encryptFlag;
 
@@ -193,7 +193,11 @@ namespace IxroTra
                 }
                 res.msg = result;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.Log(ex.Message);
+                throw;
+            }
             response.ParseFromString(res.msg);
         }
     }

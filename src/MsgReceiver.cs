@@ -84,7 +84,8 @@ namespace IxroTra
 			// 将原始通讯报文字节数组转换为字符串
 			string msg = StrUtil.BytesToStr(decryptData);
 
-			AcctVerifyEntity entity = new AcctVerifyEntity();
+			// The entity set on this receiver reads the message; without one it is an AcctVerifyEntity.
+			ITransEntity entity = this.entity ?? new AcctVerifyEntity();
 			// A failed signature check throws before any decryption, decompression or parsing
 			// takes place.
 			return entity.FromMsgString(msg);

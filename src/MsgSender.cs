@@ -28,10 +28,10 @@ namespace IxroTra
 			string orimsgbody = entity.ToMsgString();
 			string signpfx = transparamters.signPfxPath;
 			string signPfxPwd = transparamters.signPfxPwd;
-			bool needCompress = (header.zipType=="0")?false:true;
+			bool needCompress = (header.zipType=="0" || string.IsNullOrEmpty(header.zipType))?false:true;
 			bool encryptFlag = transparamters.encryptFlag;
 			string encCrtFile =  transparamters.encryptCrtPath;
-			Logger.Log("orimsgbody:" + orimsgbody);
+			Logger.Log("orimsgbody:" + (encryptFlag ? "******" : orimsgbody));
 			Logger.Log("signpfx:" + signpfx);
 			Logger.Log("signPfxPwd:******");
 			Logger.Log("needCompress:" + needCompress.ToString());
@@ -189,12 +189,13 @@ namespace IxroTra
 				
 				
 				Logger.Log("desMsg:" + info.orignalMsg);
-				Logger.Log("orignalMsg:" + response.orignalMsg);
+				Logger.Log("orignalMsg:" + (info.bodyEncrypt=="1" ? "******" : response.orignalMsg));
 			
 			}
 			catch(Exception ex)
 			{
 				Logger.Log(ex.Message);
+				throw;
 			}
 
 			

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Security;
 using System.Xml;
 
 namespace IxroTra.Entity
@@ -66,13 +67,13 @@ namespace IxroTra.Entity
             res.Append("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?>\r\n");
             res.Append("<AcctbalQuery xmlns=\"mellerel.tws.info.acctbalquery\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
             if (!String.IsNullOrEmpty(subdate))
-                res.AppendFormat("<subdate>{0}</subdate>\r\n", this.subdate);
+                res.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(this.subdate));
             if (!String.IsNullOrEmpty(outid))
-                res.AppendFormat("<outid>{0}</outid>\r\n", this.outid);
+                res.AppendFormat("<outid>{0}</outid>\r\n", SecurityElement.Escape(this.outid));
             if (!String.IsNullOrEmpty(corpno))
-                res.AppendFormat("<corpno>{0}</corpno>\r\n", this.corpno);
+                res.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(this.corpno));
             if (!String.IsNullOrEmpty(acctno))
-                res.AppendFormat("<acctno>{0}</acctno>\r\n", this.acctno);
+                res.AppendFormat("<acctno>{0}</acctno>\r\n", SecurityElement.Escape(this.acctno));
             res.Append("</AcctbalQuery>");
             return res.ToString();
         }
@@ -90,7 +91,8 @@ namespace IxroTra.Entity
             using (XmlTextReader xtr = new XmlTextReader(ms))
             {
                 xtr.DtdProcessing = DtdProcessing.Prohibit;
-                while (xtr.Read())
+                XmlUtil nodes = new XmlUtil(xtr);
+                while (nodes.Read())
                 {
                     if (xtr.NodeType == XmlNodeType.Element && xtr.Depth == 1)
                     {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Security;
 using System.Xml;
 
 namespace IxroTra.Entity
@@ -86,19 +87,19 @@ namespace IxroTra.Entity
             res.Append("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?>\r\n");
             res.Append("<AcctdetailQuery xmlns=\"mellerel.tws.info.acctdetailquery\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
             if (!String.IsNullOrEmpty(subdate))
-                res.AppendFormat("<subdate>{0}</subdate>\r\n", this.subdate);
+                res.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(this.subdate));
             if (!String.IsNullOrEmpty(outid))
-                res.AppendFormat("<outid>{0}</outid>\r\n", this.outid);
+                res.AppendFormat("<outid>{0}</outid>\r\n", SecurityElement.Escape(this.outid));
             if (!String.IsNullOrEmpty(corpno))
-                res.AppendFormat("<corpno>{0}</corpno>\r\n", this.corpno);
+                res.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(this.corpno));
             if (!String.IsNullOrEmpty(acctno))
-                res.AppendFormat("<acctno>{0}</acctno>\r\n", this.acctno);
+                res.AppendFormat("<acctno>{0}</acctno>\r\n", SecurityElement.Escape(this.acctno));
             if (!String.IsNullOrEmpty(chgdate))
-                res.AppendFormat("<chgdate>{0}</chgdate>\r\n", this.chgdate);
+                res.AppendFormat("<chgdate>{0}</chgdate>\r\n", SecurityElement.Escape(this.chgdate));
             if (!String.IsNullOrEmpty(starttime))
-                res.AppendFormat("<starttime>{0}</starttime>\r\n", this.starttime);
+                res.AppendFormat("<starttime>{0}</starttime>\r\n", SecurityElement.Escape(this.starttime));
             if (!String.IsNullOrEmpty(endtime))
-                res.AppendFormat("<endtime>{0}</endtime>\r\n", this.endtime);
+                res.AppendFormat("<endtime>{0}</endtime>\r\n", SecurityElement.Escape(this.endtime));
             res.Append("</AcctdetailQuery>");
             return res.ToString();
         }
@@ -116,7 +117,8 @@ namespace IxroTra.Entity
             using (XmlTextReader xtr = new XmlTextReader(ms))
             {
                 xtr.DtdProcessing = DtdProcessing.Prohibit;
-                while (xtr.Read())
+                XmlUtil nodes = new XmlUtil(xtr);
+                while (nodes.Read())
                 {
                     if (xtr.NodeType == XmlNodeType.Element && xtr.Depth == 1)
                     {

@@ -166,9 +166,11 @@ namespace IxroTra.Entity
                 {
                     // With no resolver, references to external DTDs or entities are not fetched.
                     xr.XmlResolver = null;
+                    xr.DtdProcessing = DtdProcessing.Prohibit;
                     // Elements with unknown names are skipped. If a name repeats, the last value
                     // read wins.
-                    while (xr.Read())
+                    XmlUtil nodes = new XmlUtil(xr);
+                    while (nodes.Read())
                     {
                         //is element ,with xpath depth==1
                         if (xr.NodeType == XmlNodeType.Element && xr.Depth == 1)

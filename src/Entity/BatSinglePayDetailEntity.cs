@@ -2,6 +2,7 @@ namespace IxroTra.Entity
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Security;
     using System.Text;
     using System.Xml;
@@ -145,7 +146,7 @@ namespace IxroTra.Entity
                 sb.AppendFormat("       <alteredname>{0}</alteredname>\r\n", SecurityElement.Escape(this.alteredname));         //新户名
 
             // Always written with "F2", so 0 goes out as "0.00" and 1234.5 as "1234.50".
-            sb.AppendFormat("       <money>{0}</money>\r\n", this.money.ToString("F2"));                                        //交易金额
+            sb.AppendFormat("       <money>{0}</money>\r\n", this.money.ToString("F2", CultureInfo.InvariantCulture));                                        //交易金额
 
             if (string.IsNullOrEmpty(this.memo) == false)
                 sb.AppendFormat("       <memo>{0}</memo>\r\n", SecurityElement.Escape(this.memo));                              //交易摘要
@@ -180,7 +181,8 @@ namespace IxroTra.Entity
                 {
                     BatSinglePayDetailEntity trEntity = new BatSinglePayDetailEntity();
                     XmlReader xr10 = subreader.ReadSubtree();
-                    while (xr10.Read())
+                    XmlUtil nodes = new XmlUtil(xr10);
+                    while (nodes.Read())
                     {
                         if (xr10.NodeType == XmlNodeType.Element)
                         {

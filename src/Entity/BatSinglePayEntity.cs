@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Security;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 
 
@@ -115,7 +117,7 @@ namespace IxroTra.Entity {
         #region IEntity Members
 
         /// <summary>
-        /// details must be set before this is called; a null list throws here.
+        /// A null details list prints as empty braces.
         /// </summary>
         public override string ToString() {
             StringBuilder sb = new StringBuilder();
@@ -136,10 +138,10 @@ namespace IxroTra.Entity {
 
             sb.AppendFormat("details      :\r\n");
             sb.AppendFormat("{{\r\n");
-            foreach (var item in this.details) {
-                // The detail text is used as a format string, so a brace inside any detail value
-                // makes AppendFormat throw FormatException.
-                sb.AppendFormat(item.ToString());
+            if (this.details != null) {
+                foreach (var item in this.details) {
+                    sb.Append(item.ToString());
+                }
             }
             // Doubled braces are the AppendFormat escape for one literal brace.
             sb.AppendFormat("}}");
@@ -149,32 +151,30 @@ namespace IxroTra.Entity {
 
         /// <summary>
         /// Same rules as the single payment: empty strings and zero totals are left out, and values
-        /// are not escaped.
+        /// are escaped.
         /// </summary>
         public string ToMsgString() {
             StringBuilder sb = new StringBuilder();
             sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?>\r\n");
             sb.Append("<BatSinglePay xmlns=\"mellerel.tws.pay.batsinglepay\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
 
-            if (!string.IsNullOrEmpty(subdate)) sb.AppendFormat("<subdate>{0}</subdate>\r\n", subdate);      //提交日期YYYYMMDD
-            if (!string.IsNullOrEmpty(batno)) sb.AppendFormat("<batno>{0}</batno>\r\n", batno);         //流水号
-            if (!string.IsNullOrEmpty(corpno)) sb.AppendFormat("<corpno>{0}</corpno>\r\n", corpno); //协议客户号
-            if (!string.IsNullOrEmpty(transcode)) sb.AppendFormat("<transcode>{0}</transcode>\r\n", transcode);
-            if (!string.IsNullOrEmpty(productcode)) sb.AppendFormat("<productcode>{0}</productcode>\r\n", productcode);    //产品代码
-            if (!string.IsNullOrEmpty(feeitem)) sb.AppendFormat("<feeitem>{0}</feeitem>\r\n", feeitem);       //收费项目
-            if (!string.IsNullOrEmpty(bankno)) sb.AppendFormat("<bankno>{0}</bankno>\r\n", bankno);         //款账户开户行行号
-            if (!string.IsNullOrEmpty(accbankno)) sb.AppendFormat("<accbankno>{0}</accbankno>\r\n", accbankno);     //款账户开户行联行号
-            if (!string.IsNullOrEmpty(accno)) sb.AppendFormat("<accno>{0}</accno>\r\n", accno);         //款账户账号
-            if (!string.IsNullOrEmpty(accname)) sb.AppendFormat("<accname>{0}</accname>\r\n", accname);            //款账户名称
-            if (!string.IsNullOrEmpty(currency)) sb.AppendFormat("<currency>{0}</currency>\r\n", currency);            //币种
-            // Whether totalnum is written depends on totalmoney, not on totalnum, so the count
-            // only goes out together with a non-zero total amount.
-            if (totalmoney != 0) sb.AppendFormat("<totalnum>{0}</totalnum>\r\n", totalnum);             //总笔数
-            if (totalmoney != 0) sb.AppendFormat("<totalmoney>{0}</totalmoney>\r\n", totalmoney.ToString("F2"));        //缴费总金额
+            if (!string.IsNullOrEmpty(subdate)) sb.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(subdate));      //提交日期YYYYMMDD
+            if (!string.IsNullOrEmpty(batno)) sb.AppendFormat("<batno>{0}</batno>\r\n", SecurityElement.Escape(batno));         //流水号
+            if (!string.IsNullOrEmpty(corpno)) sb.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(corpno)); //协议客户号
+            if (!string.IsNullOrEmpty(transcode)) sb.AppendFormat("<transcode>{0}</transcode>\r\n", SecurityElement.Escape(transcode));
+            if (!string.IsNullOrEmpty(productcode)) sb.AppendFormat("<productcode>{0}</productcode>\r\n", SecurityElement.Escape(productcode));    //产品代码
+            if (!string.IsNullOrEmpty(feeitem)) sb.AppendFormat("<feeitem>{0}</feeitem>\r\n", SecurityElement.Escape(feeitem));       //收费项目
+            if (!string.IsNullOrEmpty(bankno)) sb.AppendFormat("<bankno>{0}</bankno>\r\n", SecurityElement.Escape(bankno));         //款账户开户行行号
+            if (!string.IsNullOrEmpty(accbankno)) sb.AppendFormat("<accbankno>{0}</accbankno>\r\n", SecurityElement.Escape(accbankno));     //款账户开户行联行号
+            if (!string.IsNullOrEmpty(accno)) sb.AppendFormat("<accno>{0}</accno>\r\n", SecurityElement.Escape(accno));         //款账户账号
+            if (!string.IsNullOrEmpty(accname)) sb.AppendFormat("<accname>{0}</accname>\r\n", SecurityElement.Escape(accname));            //款账户名称
+            if (!string.IsNullOrEmpty(currency)) sb.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(currency));            //币种
+            if (totalnum != 0) sb.AppendFormat("<totalnum>{0}</totalnum>\r\n", totalnum);             //总笔数
+            if (totalmoney != 0) sb.AppendFormat("<totalmoney>{0}</totalmoney>\r\n", totalmoney.ToString("F2", CultureInfo.InvariantCulture));        //缴费总金额
 
 
-            // details must not be null. An empty list leaves out the details element entirely.
-            if (details.Count > 0) {
+            // A null or empty list leaves out the details element entirely.
+            if (details != null && details.Count > 0) {
                 sb.AppendLine("<details>");
                 foreach (var item in details) {
                     // Each detail writes its own fragment, which is pasted in without a separator.
@@ -189,8 +189,7 @@ namespace IxroTra.Entity {
 
         /// <summary>
         /// Same rule as the single payment parse: only depth-1 elements are read and a new instance
-        /// is returned. When no details element is present, details stays null, and ToString and
-        /// ToMsgString then throw on the result.
+        /// is returned. When no details element is present, details stays null.
         /// </summary>
         public ITransEntity FromMsgString(string msg) {
             validate = true;
@@ -199,7 +198,9 @@ namespace IxroTra.Entity {
             using (MemoryStream sm = new MemoryStream(bs)) {
                 using (XmlTextReader rd = new XmlTextReader(sm)) {
                     rd.XmlResolver = null;
-                    while (rd.Read()) {
+                    rd.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(rd);
+                    while (nodes.Read()) {
                         //报文头
                         if (rd.NodeType == XmlNodeType.Element && rd.Depth == 1) {
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Security;
 using System.Text;
 
 namespace IxroTra.Entity
@@ -231,9 +233,12 @@ namespace IxroTra.Entity
             sb.AppendFormat("details      :\r\n");
             sb.Append("{\r\n");
             // Each detail's own ToString output goes between the braces in list order.
-            foreach (BatchTrnDetailEntity dl in this.details)
+            if (this.details != null)
             {
-                sb.Append(dl.ToString());
+                foreach (BatchTrnDetailEntity dl in this.details)
+                {
+                    sb.Append(dl.ToString());
+                }
             }
             sb.Append("}");
             return sb.ToString();
@@ -251,42 +256,42 @@ namespace IxroTra.Entity
             // so they must stay matched with the service definition.
             req.Append("<BatchAcp xmlns=\"mellerel.tws.pay.batchacp\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
             if (!String.IsNullOrEmpty(this.subdate))
-                req.AppendFormat("<subdate>{0}</subdate>\r\n", this.subdate);
+                req.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(this.subdate));
             if (!String.IsNullOrEmpty(this.batno))
-                req.AppendFormat("<batno>{0}</batno>\r\n", this.batno);
+                req.AppendFormat("<batno>{0}</batno>\r\n", SecurityElement.Escape(this.batno));
             if (!String.IsNullOrEmpty(this.corpno))
-                req.AppendFormat("<corpno>{0}</corpno>\r\n", this.corpno);
+                req.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(this.corpno));
             if (!String.IsNullOrEmpty(this.transcode))
-                req.AppendFormat("<transcode>{0}</transcode>\r\n", this.transcode);
+                req.AppendFormat("<transcode>{0}</transcode>\r\n", SecurityElement.Escape(this.transcode));
             if (!String.IsNullOrEmpty(this.productcode))
-                req.AppendFormat("<productcode>{0}</productcode>\r\n", this.productcode);
+                req.AppendFormat("<productcode>{0}</productcode>\r\n", SecurityElement.Escape(this.productcode));
             if (!String.IsNullOrEmpty(this.feeitem))
-                req.AppendFormat("<feeitem>{0}</feeitem>\r\n", this.feeitem);
+                req.AppendFormat("<feeitem>{0}</feeitem>\r\n", SecurityElement.Escape(this.feeitem));
             if (!String.IsNullOrEmpty(this.bankno))
-                req.AppendFormat("<bankno>{0}</bankno>\r\n", this.bankno);
+                req.AppendFormat("<bankno>{0}</bankno>\r\n", SecurityElement.Escape(this.bankno));
             if (!String.IsNullOrEmpty(this.accbankno))
-                req.AppendFormat("<accbankno>{0}</accbankno>\r\n", this.accbankno);
+                req.AppendFormat("<accbankno>{0}</accbankno>\r\n", SecurityElement.Escape(this.accbankno));
             if (!String.IsNullOrEmpty(this.accno))
-                req.AppendFormat("<accno>{0}</accno>\r\n", this.accno);
+                req.AppendFormat("<accno>{0}</accno>\r\n", SecurityElement.Escape(this.accno));
             if (!String.IsNullOrEmpty(this.accname))
-                req.AppendFormat("<accname>{0}</accname>\r\n", this.accname);
+                req.AppendFormat("<accname>{0}</accname>\r\n", SecurityElement.Escape(this.accname));
             if (!String.IsNullOrEmpty(this.currency))
-                req.AppendFormat("<currency>{0}</currency>\r\n", this.currency);
-            if (this.totalmoney != 0)
+                req.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(this.currency));
+            if (this.totalnum != 0)
                 req.AppendFormat("<totalnum>{0}</totalnum>\r\n", this.totalnum);
             // F2 always writes exactly two decimals, for example 1234.5 becomes 1234.50 and 7
             // becomes 7.00.
             if (this.totalmoney != 0)
-                req.AppendFormat("<totalmoney>{0}</totalmoney>\r\n", this.totalmoney.ToString("F2"));
+                req.AppendFormat("<totalmoney>{0}</totalmoney>\r\n", this.totalmoney.ToString("F2", CultureInfo.InvariantCulture));
             if (!String.IsNullOrEmpty(this.alternameflag))
-                req.AppendFormat("<alternameflag>{0}</alternameflag>\r\n", this.alternameflag);
+                req.AppendFormat("<alternameflag>{0}</alternameflag>\r\n", SecurityElement.Escape(this.alternameflag));
             if (!String.IsNullOrEmpty(this.altersubcode))
-                req.AppendFormat("<altersubcode>{0}</altersubcode>\r\n", this.altersubcode);
+                req.AppendFormat("<altersubcode>{0}</altersubcode>\r\n", SecurityElement.Escape(this.altersubcode));
             if (!String.IsNullOrEmpty(this.nameflag))
-                req.AppendFormat("<nameflag>{0}</nameflag>\r\n", this.nameflag);
+                req.AppendFormat("<nameflag>{0}</nameflag>\r\n", SecurityElement.Escape(this.nameflag));
             // The details wrapper is written only when at least one detail exists. Each detail
             // supplies its own XML fragment in list order.
-            if (this.details.Count > 0)
+            if (this.details != null && this.details.Count > 0)
             {
                 req.AppendLine("<details>");
                 foreach (BatchTrnDetailEntity detail in this.details)
@@ -313,7 +318,9 @@ namespace IxroTra.Entity
                 // With no resolver, external DTDs and entities in the incoming text are not
                 // fetched.
                 xds.XmlResolver = null;
-                while (xds.Read())
+                xds.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
+                XmlUtil nodes = new XmlUtil(xds);
+                while (nodes.Read())
                 {
                     // Only direct children of the root are matched. Nested elements with the same
                     // names, such as fields inside details, are not read as header values.

@@ -2,6 +2,7 @@ namespace IxroTra.Entity
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Security;
     using System.Text;
     using System.Xml;
@@ -126,8 +127,8 @@ namespace IxroTra.Entity
                 sb.AppendFormat("       <custaccname>{0}</custaccname>\r\n", SecurityElement.Escape(this.custaccname));         //收款人户名
 
             // money is always written and uses "F2" with no group separator, so 1234.5 goes out as
-            // "1234.50" and 0 as "0.00". The current culture decides the decimal mark.
-            sb.AppendFormat("       <money>{0}</money>\r\n", this.money.ToString("F2"));                                        //交易金额
+            // "1234.50" and 0 as "0.00", with a dot whatever the current culture.
+            sb.AppendFormat("       <money>{0}</money>\r\n", this.money.ToString("F2", CultureInfo.InvariantCulture));                                        //交易金额
 
             if (string.IsNullOrEmpty(this.memo) == false)
                 sb.AppendFormat("       <memo>{0}</memo>\r\n", SecurityElement.Escape(this.memo));                              //交易摘要
@@ -167,7 +168,8 @@ namespace IxroTra.Entity
                     // leaves the outer reader on the detail end tag, so the outer loop continues
                     // with the next sibling.
                     XmlReader xr10 = subreader.ReadSubtree();
-                    while (xr10.Read())
+                    XmlUtil nodes = new XmlUtil(xr10);
+                    while (nodes.Read())
                     {
                         if (xr10.NodeType == XmlNodeType.Element)
                         {
@@ -178,7 +180,7 @@ namespace IxroTra.Entity
                                 // These are separate ifs rather than else-if. After a
                                 // ReadElementContent call the reader has moved to the next node,
                                 // so a later test in the same pass can match and read that sibling
-                                // too; ending the loop pass on Read then steps past one more node.
+                                // too; the next pass goes on from wherever the reader stands.
                                 if (xr10.Name == "outid")  //客户编号
                                 { trEntity.outid = xr10.ReadElementContentAsString(); }
                                 if (xr10.Name == "contractno")  //合同编号

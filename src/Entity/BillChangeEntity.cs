@@ -3,6 +3,7 @@ using System.Security;
 using System.Text;
 using System.Xml.Serialization;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 
 namespace IxroTra.Entity
@@ -193,9 +194,9 @@ namespace IxroTra.Entity
             // A zero amount is not written at all, so the receiver cannot tell 0 from absent.
             // Nonzero amounts use default decimal formatting, keeping the value's own scale: 12.5m
             // goes out as "12.5", 12.50m as "12.50".
-            if (this.billmoney != (decimal)0.0) { str.AppendFormat("<billmoney>{0}</billmoney>\r\n", this.billmoney); }
+            if (this.billmoney != (decimal)0.0) { str.AppendFormat("<billmoney>{0}</billmoney>\r\n", this.billmoney.ToString(CultureInfo.InvariantCulture)); }
 
-            if (this.feemoney != (decimal)0.0) { str.AppendFormat("<feemoney>{0}</feemoney>\r\n", this.feemoney); }
+            if (this.feemoney != (decimal)0.0) { str.AppendFormat("<feemoney>{0}</feemoney>\r\n", this.feemoney.ToString(CultureInfo.InvariantCulture)); }
 
             if (string.IsNullOrEmpty(this.effectdate) == false) { str.AppendFormat("<effectdate>{0}</effectdate>\r\n", SecurityElement.Escape(this.effectdate)); }
 
@@ -236,7 +237,9 @@ namespace IxroTra.Entity
                     // A null resolver stops the reader from fetching any external DTD or entity
                     // named in the message.
                     reader.XmlResolver = null;
-                    while (reader.Read())
+                    reader.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(reader);
+                    while (nodes.Read())
                     {
                         // Depth 1 takes only direct children of the root element; the same names
                         // nested deeper are ignored. Unknown names are skipped, and a missing
@@ -244,8 +247,8 @@ namespace IxroTra.Entity
                         if (reader.NodeType == XmlNodeType.Element && reader.Depth == 1)
                         {
                             // After ReadElementContentAsString the reader is on the next node, and
-                            // the loop's Read then steps past it, so a sibling with no whitespace
-                            // between it and the last one can be skipped.
+                            // the loop goes on from there, so a sibling with no whitespace between
+                            // it and the last one is still read.
                             if (reader.Name == "subdate")
                             { trEntity.subdate = reader.ReadElementContentAsString(); }
                             else if (reader.Name == "outid")

@@ -1,5 +1,6 @@
 using System.Text;
 using System.IO;
+using System.Security;
 using System.Xml;
 namespace IxroTra.Entity
 {
@@ -143,8 +144,8 @@ namespace IxroTra.Entity
 
         /// <summary>
         /// Builds the BillQuery message by string concatenation in a fixed element order. Null or
-        /// empty fields are left out entirely rather than written as empty elements. Values go in
-        /// exactly as stored, with no escaping.
+        /// empty fields are left out entirely rather than written as empty elements. Values are
+        /// escaped.
         /// </summary>
         public string ToMsgString()
         {
@@ -156,21 +157,21 @@ namespace IxroTra.Entity
             // belongs to it.
             buffer.Append("<BillQuery xmlns=\"mellerel.tws.info.billquery\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
             if (!string.IsNullOrEmpty(subdate))
-                buffer.AppendFormat("<subdate>{0}</subdate>\r\n", subdate);
+                buffer.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(subdate));
             if (!string.IsNullOrEmpty(outid))
-                buffer.AppendFormat("<outid>{0}</outid>\r\n", outid);
+                buffer.AppendFormat("<outid>{0}</outid>\r\n", SecurityElement.Escape(outid));
             if (!string.IsNullOrEmpty(corpno))
-                buffer.AppendFormat("<corpno>{0}</corpno>\r\n", corpno);
+                buffer.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(corpno));
             if (!string.IsNullOrEmpty(feeitem))
-                buffer.AppendFormat("<feeitem>{0}</feeitem>\r\n", feeitem);
+                buffer.AppendFormat("<feeitem>{0}</feeitem>\r\n", SecurityElement.Escape(feeitem));
             if (!string.IsNullOrEmpty(billno))
-                buffer.AppendFormat("<billno>{0}</billno>\r\n", billno);
+                buffer.AppendFormat("<billno>{0}</billno>\r\n", SecurityElement.Escape(billno));
             if (!string.IsNullOrEmpty(billperiod))
-                buffer.AppendFormat("<billperiod>{0}</billperiod>\r\n", billperiod);
+                buffer.AppendFormat("<billperiod>{0}</billperiod>\r\n", SecurityElement.Escape(billperiod));
             if (!string.IsNullOrEmpty(querytype))
-                buffer.AppendFormat("<querytype>{0}</querytype>\r\n", querytype);
+                buffer.AppendFormat("<querytype>{0}</querytype>\r\n", SecurityElement.Escape(querytype));
             if (!string.IsNullOrEmpty(memo))
-                buffer.AppendFormat("<memo>{0}</memo>\r\n", memo);
+                buffer.AppendFormat("<memo>{0}</memo>\r\n", SecurityElement.Escape(memo));
             buffer.Append("</BillQuery>");
             return buffer.ToString();
         }
@@ -197,7 +198,8 @@ namespace IxroTra.Entity
                     // With no resolver, nothing outside the message string is ever fetched while
                     // parsing.
                     reader.XmlResolver = null;
-                    while (reader.Read())
+                    XmlUtil nodes = new XmlUtil(reader);
+                    while (nodes.Read())
                     {
                         // Depth 1 means direct children of the root element. The root's name is
                         // not checked, and same-named elements nested deeper are skipped.

@@ -117,7 +117,9 @@ namespace IxroTra.Entity
                 {
                     // Stops the reader from resolving external DTDs or entities.
                     xr.XmlResolver = null;
-                    while (xr.Read())
+                    xr.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(xr);
+                    while (nodes.Read())
                     {
                         //is element ,with xpath depth==1
                         if (xr.NodeType == XmlNodeType.Element && xr.Depth == 1)

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Text;
 
+using System.Security;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 
 namespace IxroTra.Entity
@@ -266,7 +268,7 @@ namespace IxroTra.Entity
 
         /// <summary>
         /// Builds the BtosPay message in a fixed element order. Null or empty string fields are
-        /// left out, and values are inserted with no escaping.
+        /// left out, and values are escaped.
         /// </summary>
         public string ToMsgString()
         {
@@ -274,38 +276,36 @@ namespace IxroTra.Entity
             buffer.Append("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?>\r\n");
             buffer.Append("<BtosPay xmlns=\"mellerel.tws.pay.btospay\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
             if (!string.IsNullOrEmpty(subdate))
-                buffer.AppendFormat("<subdate>{0}</subdate>\r\n", subdate);
+                buffer.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(subdate));
             if (!string.IsNullOrEmpty(batno))
-                buffer.AppendFormat("<batno>{0}</batno>\r\n", batno);
+                buffer.AppendFormat("<batno>{0}</batno>\r\n", SecurityElement.Escape(batno));
             if (!string.IsNullOrEmpty(corpno))
-                buffer.AppendFormat("<corpno>{0}</corpno>\r\n", corpno);
+                buffer.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(corpno));
             if (!string.IsNullOrEmpty(transcode))
-                buffer.AppendFormat("<transcode>{0}</transcode>\r\n", transcode);
+                buffer.AppendFormat("<transcode>{0}</transcode>\r\n", SecurityElement.Escape(transcode));
             if (!string.IsNullOrEmpty(productcode))
-                buffer.AppendFormat("<productcode>{0}</productcode>\r\n", productcode);
+                buffer.AppendFormat("<productcode>{0}</productcode>\r\n", SecurityElement.Escape(productcode));
             if (!string.IsNullOrEmpty(feeitem))
-                buffer.AppendFormat("<feeitem>{0}</feeitem>\r\n", feeitem);
+                buffer.AppendFormat("<feeitem>{0}</feeitem>\r\n", SecurityElement.Escape(feeitem));
             if (!string.IsNullOrEmpty(bankno))
-                buffer.AppendFormat("<bankno>{0}</bankno>\r\n", bankno);
+                buffer.AppendFormat("<bankno>{0}</bankno>\r\n", SecurityElement.Escape(bankno));
             if (!string.IsNullOrEmpty(accbankno))
-                buffer.AppendFormat("<accbankno>{0}</accbankno>\r\n", accbankno);
+                buffer.AppendFormat("<accbankno>{0}</accbankno>\r\n", SecurityElement.Escape(accbankno));
             if (!string.IsNullOrEmpty(accno))
-                buffer.AppendFormat("<accno>{0}</accno>\r\n", accno);
+                buffer.AppendFormat("<accno>{0}</accno>\r\n", SecurityElement.Escape(accno));
             if (!string.IsNullOrEmpty(accname))
-                buffer.AppendFormat("<accname>{0}</accname>\r\n", accname);
+                buffer.AppendFormat("<accname>{0}</accname>\r\n", SecurityElement.Escape(accname));
             if (!string.IsNullOrEmpty(currency))
-                buffer.AppendFormat("<currency>{0}</currency>\r\n", currency);
-            // Both total elements depend on totalmoney alone. For example, totalnum 3 with
-            // totalmoney 0 writes neither element, and totalnum 0 with totalmoney 5 writes
-            // <totalnum>0</totalnum>.
-            if (totalmoney != 0)
+                buffer.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(currency));
+            // Each total is left out when it is zero.
+            if (totalnum != 0)
                 buffer.AppendFormat("<totalnum>{0}</totalnum>\r\n", totalnum);
             if (totalmoney != 0)
-                buffer.AppendFormat("<totalmoney>{0}</totalmoney>\r\n", totalmoney.ToString("F2"));
+                buffer.AppendFormat("<totalmoney>{0}</totalmoney>\r\n", totalmoney.ToString("F2", CultureInfo.InvariantCulture));
             if (!string.IsNullOrEmpty(alternameflag))
-                buffer.AppendFormat("<alternameflag>{0}</alternameflag>\r\n", alternameflag);
+                buffer.AppendFormat("<alternameflag>{0}</alternameflag>\r\n", SecurityElement.Escape(alternameflag));
             if (!string.IsNullOrEmpty(altersubcode))
-                buffer.AppendFormat("<altersubcode>{0}</altersubcode>\r\n", altersubcode);
+                buffer.AppendFormat("<altersubcode>{0}</altersubcode>\r\n", SecurityElement.Escape(altersubcode));
             // A null or empty list leaves out the details element, so no empty <details/> is ever
             // sent.
             if (details != null && details.Count > 0)
@@ -347,7 +347,8 @@ namespace IxroTra.Entity
                     // With no resolver, nothing outside the message string is ever fetched while
                     // parsing.
                     reader.XmlResolver = null;
-                    while (reader.Read())
+                    XmlUtil nodes = new XmlUtil(reader);
+                    while (nodes.Read())
                     {
                         // Only direct children of the root are matched. Elements inside details
                         // are handled by the subtree parse below, not by this loop.

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Xml;
@@ -126,9 +127,9 @@ namespace IxroTra.Entity
             // The three limits are value types, so they are always written, even when 0. A
             // receiver therefore always sees them, and an unset limit arrives as 0. For example,
             // oncelimit 1500.50m becomes <oncelimit>1500.50</oncelimit>.
-            xmlstr.AppendFormat("<oncelimit>{0}</oncelimit>\r\n", oncelimit);
+            xmlstr.AppendFormat("<oncelimit>{0}</oncelimit>\r\n", oncelimit.ToString(CultureInfo.InvariantCulture));
             xmlstr.AppendFormat("<monthnumlimit>{0}</monthnumlimit>\r\n", monthnumlimit);
-            xmlstr.AppendFormat("<monthlimit>{0}</monthlimit>\r\n", monthlimit);
+            xmlstr.AppendFormat("<monthlimit>{0}</monthlimit>\r\n", monthlimit.ToString(CultureInfo.InvariantCulture));
             if (!string.IsNullOrEmpty(duedate)) xmlstr.AppendFormat("<duedate>{0}</duedate>\r\n", SecurityElement.Escape(duedate));
             if (!string.IsNullOrEmpty(signdate)) xmlstr.AppendFormat("<signdate>{0}</signdate>\r\n", SecurityElement.Escape(signdate));
             if (!string.IsNullOrEmpty(effectdate)) xmlstr.AppendFormat("<effectdate>{0}</effectdate>\r\n", SecurityElement.Escape(effectdate));
@@ -167,7 +168,9 @@ namespace IxroTra.Entity
                 // Turning off the resolver stops the reader from fetching external DTDs or
                 // entities named in the message.
                 doc.XmlResolver = null;
-                while (doc.Read())
+                doc.DtdProcessing = DtdProcessing.Prohibit;
+                XmlUtil nodes = new XmlUtil(doc);
+                while (nodes.Read())
                 {
                     // Only direct children of the root element count; deeper elements and the root
                     // itself are skipped. An element name that is not listed below is ignored. If

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using System.Security;
 using System.Xml;
 namespace IxroTra.Entity
 {
@@ -142,29 +143,29 @@ namespace IxroTra.Entity
             // Null or empty fields are left out of the message entirely rather than sent as empty
             // elements.
             if (!string.IsNullOrEmpty(subdate))
-                builder.AppendFormat("<subdate>{0}</subdate>\r\n", subdate);
+                builder.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(subdate));
             if (!string.IsNullOrEmpty(outid))
-                builder.AppendFormat("<outid>{0}</outid>\r\n", outid);
+                builder.AppendFormat("<outid>{0}</outid>\r\n", SecurityElement.Escape(outid));
             if (!string.IsNullOrEmpty(corpno))
-                builder.AppendFormat("<corpno>{0}</corpno>\r\n", corpno);
+                builder.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(corpno));
             if (!string.IsNullOrEmpty(contractno))
-                builder.AppendFormat("<contractno>{0}</contractno>\r\n", contractno);
+                builder.AppendFormat("<contractno>{0}</contractno>\r\n", SecurityElement.Escape(contractno));
             if (!string.IsNullOrEmpty(bankno))
-                builder.AppendFormat("<bankno>{0}</bankno>\r\n", bankno);
+                builder.AppendFormat("<bankno>{0}</bankno>\r\n", SecurityElement.Escape(bankno));
             if (!string.IsNullOrEmpty(acctno))
-                builder.AppendFormat("<acctno>{0}</acctno>\r\n", acctno);
+                builder.AppendFormat("<acctno>{0}</acctno>\r\n", SecurityElement.Escape(acctno));
             if (!string.IsNullOrEmpty(acctname))
-                builder.AppendFormat("<acctname>{0}</acctname>\r\n", acctname);
+                builder.AppendFormat("<acctname>{0}</acctname>\r\n", SecurityElement.Escape(acctname));
             if (!string.IsNullOrEmpty(effectdatestart))
-                builder.AppendFormat("<effectdatestart>{0}</effectdatestart>\r\n", effectdatestart);
+                builder.AppendFormat("<effectdatestart>{0}</effectdatestart>\r\n", SecurityElement.Escape(effectdatestart));
             if (!string.IsNullOrEmpty(effectdateend))
-                builder.AppendFormat("<effectdateend>{0}</effectdateend>\r\n", effectdateend);
+                builder.AppendFormat("<effectdateend>{0}</effectdateend>\r\n", SecurityElement.Escape(effectdateend));
             if (!string.IsNullOrEmpty(inputdatestart))
-                builder.AppendFormat("<inputdatestart>{0}</inputdatestart>\r\n", inputdatestart);
+                builder.AppendFormat("<inputdatestart>{0}</inputdatestart>\r\n", SecurityElement.Escape(inputdatestart));
             if (!string.IsNullOrEmpty(inputdateend))
-                builder.AppendFormat("<inputdateend>{0}</inputdateend>\r\n", inputdateend);
+                builder.AppendFormat("<inputdateend>{0}</inputdateend>\r\n", SecurityElement.Escape(inputdateend));
             if (!string.IsNullOrEmpty(remark))
-                builder.AppendFormat("<remark>{0}</remark>\r\n", remark);
+                builder.AppendFormat("<remark>{0}</remark>\r\n", SecurityElement.Escape(remark));
             builder.Append("</ContractQuery>");
             return builder.ToString();
         }
@@ -190,7 +191,9 @@ namespace IxroTra.Entity
                     // With no resolver, the reader does not fetch external entities or DTDs named
                     // in the incoming message.
                     reader.XmlResolver = null;
-                    while (reader.Read())
+                    reader.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(reader);
+                    while (nodes.Read())
                     {
                         if (reader.NodeType == XmlNodeType.Element)
                         {
@@ -199,10 +202,8 @@ namespace IxroTra.Entity
                             if (reader.Depth == 1)
                             {
                                 // ReadElementContentAsString moves the reader past the end tag,
-                                // and the next Read then skips one more node; this only works
-                                // because each field sits on its own line, so that node is
-                                // whitespace. Input with sibling elements and no whitespace
-                                // between them loses every other field.
+                                // and the loop goes on from that node, so sibling elements with
+                                // no whitespace between them are all read.
                                 if (reader.Name == "subdate")
                                     res.subdate = reader.ReadElementContentAsString();
                                 else if (reader.Name == "outid")

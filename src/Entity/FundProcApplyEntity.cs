@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Text;
@@ -343,7 +344,7 @@ namespace IxroTra.Entity
 			if (!String.IsNullOrEmpty(currency)) result.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(currency));
 			// paymoney is the only field always written, with two decimals. For example, 12.5
 			// becomes "12.50" and 0 becomes "0.00".
-			result.AppendFormat("<paymoney>{0}</paymoney>\r\n", paymoney.ToString("F2"));
+			result.AppendFormat("<paymoney>{0}</paymoney>\r\n", paymoney.ToString("F2", CultureInfo.InvariantCulture));
 			if (!String.IsNullOrEmpty(rectype)) result.AppendFormat("<rectype>{0}</rectype>\r\n", SecurityElement.Escape(rectype));
 			if (!String.IsNullOrEmpty(trigtype)) result.AppendFormat("<trigtype>{0}</trigtype>\r\n", SecurityElement.Escape(trigtype));
 			if (!String.IsNullOrEmpty(trigsetwrkdate)) result.AppendFormat("<trigsetwrkdate>{0}</trigsetwrkdate>\r\n", SecurityElement.Escape(trigsetwrkdate));
@@ -374,17 +375,17 @@ namespace IxroTra.Entity
 			{
 				// With no resolver, external DTDs and entities are not fetched while reading.
 				reader.XmlResolver = null;
+				reader.DtdProcessing = DtdProcessing.Prohibit;
 
-				while (reader.Read())
+				XmlUtil nodes = new XmlUtil(reader);
+				while (nodes.Read())
 				{
 					// Only direct children of the root element are read. Deeper nodes and unknown
 					// tag names are passed over, and a repeated tag overwrites the earlier value.
 					if (reader.NodeType != XmlNodeType.Element || reader.Depth != 1)
 					{
 						// After ReadElementContentAs*, the reader already sits on the node after
-						// the end tag, and the next Read moves past that node. The "\r\n" that
-						// ToMsgString puts between elements makes that passed-over node
-						// whitespace.
+						// the end tag, and the loop goes on from that node.
 						continue;
 					}
 

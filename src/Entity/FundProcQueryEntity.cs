@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using System.Security;
 using System.Xml;
 namespace IxroTra.Entity
 {
@@ -69,11 +70,11 @@ namespace IxroTra.Entity
             builder.Append("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?>\r\n");
             builder.Append("<FundProcQuery xmlns=\"lantato.tws.fundproc.query\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
             if (!string.IsNullOrEmpty(omsgtype))
-                builder.AppendFormat("<omsgtype>{0}</omsgtype>\r\n", omsgtype);
+                builder.AppendFormat("<omsgtype>{0}</omsgtype>\r\n", SecurityElement.Escape(omsgtype));
             if (!string.IsNullOrEmpty(osubnode))
-                builder.AppendFormat("<osubnode>{0}</osubnode>\r\n", osubnode);
+                builder.AppendFormat("<osubnode>{0}</osubnode>\r\n", SecurityElement.Escape(osubnode));
             if (!string.IsNullOrEmpty(osubdate))
-                builder.AppendFormat("<osubdate>{0}</osubdate>\r\n", osubdate);
+                builder.AppendFormat("<osubdate>{0}</osubdate>\r\n", SecurityElement.Escape(osubdate));
             // Zero is treated as absent, so a parsed message without otransno and one with 0
             // round-trip the same.
             if (otransno != 0)
@@ -100,7 +101,9 @@ namespace IxroTra.Entity
                 {
                     // Without a resolver, external entities or DTDs are not loaded.
                     reader.XmlResolver = null;
-                    while (reader.Read())
+                    reader.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(reader);
+                    while (nodes.Read())
                     {
                         if (reader.NodeType == XmlNodeType.Element)
                         {

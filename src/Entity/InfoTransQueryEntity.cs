@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using System.Security;
 using System.Xml;
 namespace IxroTra.Entity
 {
@@ -69,15 +70,15 @@ namespace IxroTra.Entity
             StringBuilder builder = new StringBuilder();
             builder.Append("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?>\r\n");
             builder.Append("<InfoTransQuery xmlns=\"mellerel.tws.actqry.infotransquery\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
-            // Empty fields are dropped, and values are inserted without XML escaping.
+            // Empty fields are dropped, and values are escaped.
             if (!string.IsNullOrEmpty(omsgtype))
-                builder.AppendFormat("<omsgtype>{0}</omsgtype>\r\n", omsgtype);
+                builder.AppendFormat("<omsgtype>{0}</omsgtype>\r\n", SecurityElement.Escape(omsgtype));
             if (!string.IsNullOrEmpty(oversion))
-                builder.AppendFormat("<oversion>{0}</oversion>\r\n", oversion);
+                builder.AppendFormat("<oversion>{0}</oversion>\r\n", SecurityElement.Escape(oversion));
             if (!string.IsNullOrEmpty(osubnode))
-                builder.AppendFormat("<osubnode>{0}</osubnode>\r\n", osubnode);
+                builder.AppendFormat("<osubnode>{0}</osubnode>\r\n", SecurityElement.Escape(osubnode));
             if (!string.IsNullOrEmpty(oseqid))
-                builder.AppendFormat("<oseqid>{0}</oseqid>\r\n", oseqid);
+                builder.AppendFormat("<oseqid>{0}</oseqid>\r\n", SecurityElement.Escape(oseqid));
             builder.Append("</InfoTransQuery>");
             return builder.ToString();
         }
@@ -99,7 +100,9 @@ namespace IxroTra.Entity
                 {
                     // External entities and DTDs are not resolved while parsing.
                     reader.XmlResolver = null;
-                    while (reader.Read())
+                    reader.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(reader);
+                    while (nodes.Read())
                     {
                         if (reader.NodeType == XmlNodeType.Element)
                         {

@@ -1,4 +1,5 @@
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Text;
@@ -544,8 +545,8 @@ namespace IxroTra.Entity
 		{
 			// Builds a fixed, line-per-field listing in declaration order, each line ending in
 			// CRLF. Null and empty strings both print as a blank value, so the listing cannot tell
-			// an unset field from one set to "". The card tracks, IC data, password and ID number
-			// all appear exactly as stored.
+			// an unset field from one set to "". The password, card tracks and ID number print as
+			// ****** when set.
 			StringBuilder sbuilder = new StringBuilder();
 			sbuilder.AppendFormat("PosConsumeEntity:\r\n");
 			sbuilder.AppendFormat("subdate      :{0}\r\n", ((this.subdate=="" ||this.subdate==null)?"":this.subdate));
@@ -571,10 +572,10 @@ namespace IxroTra.Entity
 			sbuilder.AppendFormat("alteredname  :{0}\r\n", ((this.alteredname=="" ||this.alteredname==null)?"":this.alteredname));
 			sbuilder.AppendFormat("accttype     :{0}\r\n", ((this.accttype=="" ||this.accttype==null)?"":this.accttype));
 			sbuilder.AppendFormat("pwdtype      :{0}\r\n", ((this.pwdtype=="" ||this.pwdtype==null)?"":this.pwdtype));
-			sbuilder.AppendFormat("pwd          :{0}\r\n", ((this.pwd=="" ||this.pwd==null)?"":this.pwd));
+			sbuilder.AppendFormat("pwd          :{0}\r\n", ((this.pwd=="" ||this.pwd==null)?"":"******"));
 			sbuilder.AppendFormat("cardtype     :{0}\r\n", ((this.cardtype=="" ||this.cardtype==null)?"":this.cardtype));
-			sbuilder.AppendFormat("track2       :{0}\r\n", ((this.track2=="" ||this.track2==null)?"":this.track2));
-			sbuilder.AppendFormat("track3       :{0}\r\n", ((this.track3=="" ||this.track3==null)?"":this.track3));
+			sbuilder.AppendFormat("track2       :{0}\r\n", ((this.track2=="" ||this.track2==null)?"":"******"));
+			sbuilder.AppendFormat("track3       :{0}\r\n", ((this.track3=="" ||this.track3==null)?"":"******"));
 			sbuilder.AppendFormat("icinfo       :{0}\r\n", ((this.icinfo=="" ||this.icinfo==null)?"":this.icinfo));
 			sbuilder.AppendFormat("ic22         :{0}\r\n", ((this.ic22=="" ||this.ic22==null)?"":this.ic22));
 			sbuilder.AppendFormat("ic23         :{0}\r\n", ((this.ic23=="" ||this.ic23==null)?"":this.ic23));
@@ -582,7 +583,7 @@ namespace IxroTra.Entity
 			sbuilder.AppendFormat("ic6023       :{0}\r\n", ((this.ic6023=="" ||this.ic6023==null)?"":this.ic6023));
 			sbuilder.AppendFormat("ic6027       :{0}\r\n", ((this.ic6027=="" ||this.ic6027==null)?"":this.ic6027));
 			sbuilder.AppendFormat("idtype       :{0}\r\n", ((this.idtype=="" ||this.idtype==null)?"":this.idtype));
-			sbuilder.AppendFormat("idnum        :{0}\r\n", ((this.idnum=="" ||this.idnum==null)?"":this.idnum));
+			sbuilder.AppendFormat("idnum        :{0}\r\n", ((this.idnum=="" ||this.idnum==null)?"":"******"));
 			sbuilder.AppendFormat("wrkdate      :{0}\r\n", ((this.wrkdate=="" ||this.wrkdate==null)?"":this.wrkdate));
 			sbuilder.AppendFormat("merchantid   :{0}\r\n", ((this.merchantid=="" ||this.merchantid==null)?"":this.merchantid));
 			sbuilder.AppendFormat("merchantname :{0}\r\n", ((this.merchantname=="" ||this.merchantname==null)?"":this.merchantname));
@@ -640,7 +641,7 @@ namespace IxroTra.Entity
 			// A zero amount leaves the element out, the same as an unset string. Negative amounts
 			// are still written.
 			if (this.paymoney !=0 )
-				sbuilder.AppendFormat("<paymoney>{0}</paymoney>\r\n", this.paymoney.ToString("F2"));
+				sbuilder.AppendFormat("<paymoney>{0}</paymoney>\r\n", this.paymoney.ToString("F2", CultureInfo.InvariantCulture));
 			if (!string.IsNullOrEmpty(this.memo))
 				sbuilder.AppendFormat("<memo>{0}</memo>\r\n", SecurityElement.Escape(this.memo));
 			if (!string.IsNullOrEmpty(this.alternameflag))
@@ -710,7 +711,9 @@ namespace IxroTra.Entity
 				{
 					// With no resolver, external DTDs and entities are not fetched while reading.
 					reader.XmlResolver = null;
-					while (reader.Read())
+					reader.DtdProcessing = DtdProcessing.Prohibit;
+					XmlUtil nodes = new XmlUtil(reader);
+					while (nodes.Read())
 					{
 						// Depth 1 limits matching to direct children of the root element. Deeper
 						// nodes and the root itself are passed over. Names are compared with their

@@ -1,5 +1,7 @@
 using System.Text;
+using System.Globalization;
 using System.IO;
+using System.Security;
 using System.Xml;
 
 namespace IxroTra.Entity
@@ -202,12 +204,11 @@ namespace IxroTra.Entity
             strb.AppendFormat("memo         :{0}\r\n", string.IsNullOrEmpty(this.memo) ? "" : memo);
             strb.AppendFormat("accttype     :{0}\r\n", string.IsNullOrEmpty(this.accttype) ? "" : accttype);
             strb.AppendFormat("pwdtype      :{0}\r\n", string.IsNullOrEmpty(this.pwdtype) ? "" : pwdtype);
-            // Every field that ToMsgString sends is printed here as it stands, pwd included, so
-            // this text carries the same content as the message.
-            strb.AppendFormat("pwd          :{0}\r\n", string.IsNullOrEmpty(this.pwd) ? "" : pwd);
+            // The password, card tracks and ID number print as ****** when set.
+            strb.AppendFormat("pwd          :{0}\r\n", string.IsNullOrEmpty(this.pwd) ? "" : "******");
             strb.AppendFormat("cardtype     :{0}\r\n", string.IsNullOrEmpty(this.cardtype) ? "" : cardtype);
-            strb.AppendFormat("track2       :{0}\r\n", string.IsNullOrEmpty(this.track2) ? "" : track2);
-            strb.AppendFormat("track3       :{0}\r\n", string.IsNullOrEmpty(this.track3) ? "" : track3);
+            strb.AppendFormat("track2       :{0}\r\n", string.IsNullOrEmpty(this.track2) ? "" : "******");
+            strb.AppendFormat("track3       :{0}\r\n", string.IsNullOrEmpty(this.track3) ? "" : "******");
             strb.AppendFormat("icinfo       :{0}\r\n", string.IsNullOrEmpty(this.icinfo) ? "" : icinfo);
             strb.AppendFormat("ic22         :{0}\r\n", string.IsNullOrEmpty(this.ic22) ? "" : ic22);
             strb.AppendFormat("ic23         :{0}\r\n", string.IsNullOrEmpty(this.ic23) ? "" : ic23);
@@ -215,7 +216,7 @@ namespace IxroTra.Entity
             strb.AppendFormat("ic6023       :{0}\r\n", string.IsNullOrEmpty(this.ic6023) ? "" : ic6023);
             strb.AppendFormat("ic6027       :{0}\r\n", string.IsNullOrEmpty(this.ic6027) ? "" : ic6027);
             strb.AppendFormat("idtype       :{0}\r\n", string.IsNullOrEmpty(this.idtype) ? "" : idtype);
-            strb.AppendFormat("idnum        :{0}\r\n", string.IsNullOrEmpty(this.idnum) ? "" : idnum);
+            strb.AppendFormat("idnum        :{0}\r\n", string.IsNullOrEmpty(this.idnum) ? "" : "******");
             strb.AppendFormat("wrkdate      :{0}\r\n", string.IsNullOrEmpty(this.wrkdate) ? "" : wrkdate);
             return strb.ToString();
         }
@@ -240,84 +241,84 @@ namespace IxroTra.Entity
             // instead of writing an empty tag, so the receiver cannot tell an empty value from an
             // absent one.
             if (!string.IsNullOrEmpty(this.subdate))
-                strb.AppendFormat("<subdate>{0}</subdate>\r\n", this.subdate);
+                strb.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(this.subdate));
             if (!string.IsNullOrEmpty(this.outid))
-                strb.AppendFormat("<outid>{0}</outid>\r\n", this.outid);
+                strb.AppendFormat("<outid>{0}</outid>\r\n", SecurityElement.Escape(this.outid));
             if (!string.IsNullOrEmpty(this.corpno))
-                strb.AppendFormat("<corpno>{0}</corpno>\r\n", this.corpno);
+                strb.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(this.corpno));
             if (!string.IsNullOrEmpty(this.transcode))
-                strb.AppendFormat("<transcode>{0}</transcode>\r\n", this.transcode);
+                strb.AppendFormat("<transcode>{0}</transcode>\r\n", SecurityElement.Escape(this.transcode));
             if (!string.IsNullOrEmpty(this.productcode))
-                strb.AppendFormat("<productcode>{0}</productcode>\r\n", this.productcode);
+                strb.AppendFormat("<productcode>{0}</productcode>\r\n", SecurityElement.Escape(this.productcode));
             if (!string.IsNullOrEmpty(this.billcorpno))
-                strb.AppendFormat("<billcorpno>{0}</billcorpno>\r\n", this.billcorpno);
+                strb.AppendFormat("<billcorpno>{0}</billcorpno>\r\n", SecurityElement.Escape(this.billcorpno));
             if (!string.IsNullOrEmpty(this.billtype))
-                strb.AppendFormat("<billtype>{0}</billtype>\r\n", this.billtype);
+                strb.AppendFormat("<billtype>{0}</billtype>\r\n", SecurityElement.Escape(this.billtype));
             if (!string.IsNullOrEmpty(this.feeitem))
-                strb.AppendFormat("<feeitem>{0}</feeitem>\r\n", this.feeitem);
+                strb.AppendFormat("<feeitem>{0}</feeitem>\r\n", SecurityElement.Escape(this.feeitem));
             if (!string.IsNullOrEmpty(this.billno))
-                strb.AppendFormat("<billno>{0}</billno>\r\n", this.billno);
+                strb.AppendFormat("<billno>{0}</billno>\r\n", SecurityElement.Escape(this.billno));
             if (!string.IsNullOrEmpty(this.billperiod))
-                strb.AppendFormat("<billperiod>{0}</billperiod>\r\n", this.billperiod);
+                strb.AppendFormat("<billperiod>{0}</billperiod>\r\n", SecurityElement.Escape(this.billperiod));
             if (!string.IsNullOrEmpty(this.paybankno))
-                strb.AppendFormat("<paybankno>{0}</paybankno>\r\n", this.paybankno);
+                strb.AppendFormat("<paybankno>{0}</paybankno>\r\n", SecurityElement.Escape(this.paybankno));
             if (!string.IsNullOrEmpty(this.payaccbankno))
-                strb.AppendFormat("<payaccbankno>{0}</payaccbankno>\r\n", this.payaccbankno);
+                strb.AppendFormat("<payaccbankno>{0}</payaccbankno>\r\n", SecurityElement.Escape(this.payaccbankno));
             if (!string.IsNullOrEmpty(this.payaccno))
-                strb.AppendFormat("<payaccno>{0}</payaccno>\r\n", this.payaccno);
+                strb.AppendFormat("<payaccno>{0}</payaccno>\r\n", SecurityElement.Escape(this.payaccno));
             if (!string.IsNullOrEmpty(this.payaccname))
-                strb.AppendFormat("<payaccname>{0}</payaccname>\r\n", this.payaccname);
+                strb.AppendFormat("<payaccname>{0}</payaccname>\r\n", SecurityElement.Escape(this.payaccname));
             if (!string.IsNullOrEmpty(this.currency))
-                strb.AppendFormat("<currency>{0}</currency>\r\n", this.currency);
+                strb.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(this.currency));
             // Amounts are sent only when non-zero, so a zero fee or a zero payment never appears
             // in the message. F2 always writes two decimals, e.g. 12.5 becomes "12.50" and 3
             // becomes "3.00". Values with more places are rounded to two.
             if (this.billmoney != 0M)
-                strb.AppendFormat("<billmoney>{0}</billmoney>\r\n", this.billmoney.ToString("F2"));
+                strb.AppendFormat("<billmoney>{0}</billmoney>\r\n", this.billmoney.ToString("F2", CultureInfo.InvariantCulture));
             // Same rule as billmoney. A zero fee is left out rather than sent as 0.00.
             if (this.feemoney != 0M)
-                strb.AppendFormat("<feemoney>{0}</feemoney>\r\n", this.feemoney.ToString("F2"));
+                strb.AppendFormat("<feemoney>{0}</feemoney>\r\n", this.feemoney.ToString("F2", CultureInfo.InvariantCulture));
             // Same rule as billmoney. A zero payment is left out rather than sent as 0.00.
             if (this.paymoney != 0M)
-                strb.AppendFormat("<paymoney>{0}</paymoney>\r\n", this.paymoney.ToString("F2"));
+                strb.AppendFormat("<paymoney>{0}</paymoney>\r\n", this.paymoney.ToString("F2", CultureInfo.InvariantCulture));
             if (!string.IsNullOrEmpty(this.memo))
-                strb.AppendFormat("<memo>{0}</memo>\r\n", this.memo);
+                strb.AppendFormat("<memo>{0}</memo>\r\n", SecurityElement.Escape(this.memo));
             if (!string.IsNullOrEmpty(this.accttype))
-                strb.AppendFormat("<accttype>{0}</accttype>\r\n", this.accttype);
+                strb.AppendFormat("<accttype>{0}</accttype>\r\n", SecurityElement.Escape(this.accttype));
             if (!string.IsNullOrEmpty(this.pwdtype))
-                strb.AppendFormat("<pwdtype>{0}</pwdtype>\r\n", this.pwdtype);
+                strb.AppendFormat("<pwdtype>{0}</pwdtype>\r\n", SecurityElement.Escape(this.pwdtype));
             if (!string.IsNullOrEmpty(this.pwd))
-                strb.AppendFormat("<pwd>{0}</pwd>\r\n", this.pwd);
+                strb.AppendFormat("<pwd>{0}</pwd>\r\n", SecurityElement.Escape(this.pwd));
             if (!string.IsNullOrEmpty(this.cardtype))
-                strb.AppendFormat("<cardtype>{0}</cardtype>\r\n", this.cardtype);
+                strb.AppendFormat("<cardtype>{0}</cardtype>\r\n", SecurityElement.Escape(this.cardtype));
             if (!string.IsNullOrEmpty(this.track2))
-                strb.AppendFormat("<track2>{0}</track2>\r\n", this.track2);
+                strb.AppendFormat("<track2>{0}</track2>\r\n", SecurityElement.Escape(this.track2));
             if (!string.IsNullOrEmpty(this.track3))
-                strb.AppendFormat("<track3>{0}</track3>\r\n", this.track3);
+                strb.AppendFormat("<track3>{0}</track3>\r\n", SecurityElement.Escape(this.track3));
             if (!string.IsNullOrEmpty(this.icinfo))
-                strb.AppendFormat("<icinfo>{0}</icinfo>\r\n", this.icinfo);
+                strb.AppendFormat("<icinfo>{0}</icinfo>\r\n", SecurityElement.Escape(this.icinfo));
             if (!string.IsNullOrEmpty(this.ic22))
-                strb.AppendFormat("<ic22>{0}</ic22>\r\n", this.ic22);
+                strb.AppendFormat("<ic22>{0}</ic22>\r\n", SecurityElement.Escape(this.ic22));
             if (!string.IsNullOrEmpty(this.ic23))
-                strb.AppendFormat("<ic23>{0}</ic23>\r\n", this.ic23);
+                strb.AppendFormat("<ic23>{0}</ic23>\r\n", SecurityElement.Escape(this.ic23));
             if (!string.IsNullOrEmpty(this.ic6022))
-                strb.AppendFormat("<ic6022>{0}</ic6022>\r\n", this.ic6022);
+                strb.AppendFormat("<ic6022>{0}</ic6022>\r\n", SecurityElement.Escape(this.ic6022));
             if (!string.IsNullOrEmpty(this.ic6023))
-                strb.AppendFormat("<ic6023>{0}</ic6023>\r\n", this.ic6023);
+                strb.AppendFormat("<ic6023>{0}</ic6023>\r\n", SecurityElement.Escape(this.ic6023));
             if (!string.IsNullOrEmpty(this.ic6027))
-                strb.AppendFormat("<ic6027>{0}</ic6027>\r\n", this.ic6027);
+                strb.AppendFormat("<ic6027>{0}</ic6027>\r\n", SecurityElement.Escape(this.ic6027));
             if (!string.IsNullOrEmpty(this.idtype))
-                strb.AppendFormat("<idtype>{0}</idtype>\r\n", this.idtype);
+                strb.AppendFormat("<idtype>{0}</idtype>\r\n", SecurityElement.Escape(this.idtype));
             if (!string.IsNullOrEmpty(this.idnum))
-                strb.AppendFormat("<idnum>{0}</idnum>\r\n", this.idnum);
+                strb.AppendFormat("<idnum>{0}</idnum>\r\n", SecurityElement.Escape(this.idnum));
             if (!string.IsNullOrEmpty(this.wrkdate))
-                strb.AppendFormat("<wrkdate>{0}</wrkdate>\r\n", this.wrkdate);
+                strb.AppendFormat("<wrkdate>{0}</wrkdate>\r\n", SecurityElement.Escape(this.wrkdate));
             if (!string.IsNullOrEmpty(this.merchantid))
-                strb.AppendFormat("<merchantid>{0}</merchantid>\r\n", this.merchantid);
+                strb.AppendFormat("<merchantid>{0}</merchantid>\r\n", SecurityElement.Escape(this.merchantid));
             if (!string.IsNullOrEmpty(this.merchantname))
-                strb.AppendFormat("<merchantname>{0}</merchantname>\r\n", this.merchantname);
+                strb.AppendFormat("<merchantname>{0}</merchantname>\r\n", SecurityElement.Escape(this.merchantname));
             if (!string.IsNullOrEmpty(this.industrycode))
-                strb.AppendFormat("<industrycode>{0}</industrycode>\r\n", this.industrycode);
+                strb.AppendFormat("<industrycode>{0}</industrycode>\r\n", SecurityElement.Escape(this.industrycode));
             // The root is closed without a trailing line break, so the message ends exactly at the
             // closing tag.
             strb.Append("</PosTpactivePay>");
@@ -347,7 +348,9 @@ namespace IxroTra.Entity
             {
                 using (XmlTextReader xml = new XmlTextReader(ms))
                 {
-                    while (xml.Read())
+                    xml.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(xml);
+                    while (nodes.Read())
                     {
                         // Only direct children of the root element are considered. Neither the
                         // root name nor its namespace is checked, and deeper elements and unknown

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security;
@@ -246,7 +247,7 @@ namespace IxroTra.Entity
         /// </summary>		
         private string _track2;
         /// <summary>
-        /// This is sent and printed as stored. It is escaped only in the XML message.
+        /// This is sent as stored, escaped in the XML message. ToString masks it.
         /// </summary>
         public string track2
         {
@@ -399,12 +400,11 @@ namespace IxroTra.Entity
             sb.AppendFormat("alteredname  :{0}\r\n", string.IsNullOrEmpty(alteredname) ? "" : alteredname);
             sb.AppendFormat("accttype     :{0}\r\n", string.IsNullOrEmpty(accttype) ? "" : accttype);
             sb.AppendFormat("pwdtype      :{0}\r\n", string.IsNullOrEmpty(pwdtype) ? "" : pwdtype);
-            // pwd, track2, track3, icinfo and idnum are printed exactly as stored, with no
-            // masking. Anything that logs this dump receives those values.
-            sb.AppendFormat("pwd          :{0}\r\n", string.IsNullOrEmpty(pwd) ? "" : pwd);
+            // pwd, track2, track3 and idnum print as ****** when set.
+            sb.AppendFormat("pwd          :{0}\r\n", string.IsNullOrEmpty(pwd) ? "" : "******");
             sb.AppendFormat("cardtype     :{0}\r\n", string.IsNullOrEmpty(cardtype) ? "" : cardtype);
-            sb.AppendFormat("track2       :{0}\r\n", string.IsNullOrEmpty(track2) ? "" : track2);
-            sb.AppendFormat("track3       :{0}\r\n", string.IsNullOrEmpty(track3) ? "" : track3);
+            sb.AppendFormat("track2       :{0}\r\n", string.IsNullOrEmpty(track2) ? "" : "******");
+            sb.AppendFormat("track3       :{0}\r\n", string.IsNullOrEmpty(track3) ? "" : "******");
             sb.AppendFormat("icinfo       :{0}\r\n", string.IsNullOrEmpty(icinfo) ? "" : icinfo);
             sb.AppendFormat("ic22         :{0}\r\n", string.IsNullOrEmpty(ic22) ? "" : ic22);
             sb.AppendFormat("ic23         :{0}\r\n", string.IsNullOrEmpty(ic23) ? "" : ic23);
@@ -412,7 +412,7 @@ namespace IxroTra.Entity
             sb.AppendFormat("ic6023       :{0}\r\n", string.IsNullOrEmpty(ic6023) ? "" : ic6023);
             sb.AppendFormat("ic6027       :{0}\r\n", string.IsNullOrEmpty(ic6027) ? "" : ic6027);
             sb.AppendFormat("idtype       :{0}\r\n", string.IsNullOrEmpty(idtype) ? "" : idtype);
-            sb.AppendFormat("idnum        :{0}\r\n", string.IsNullOrEmpty(idnum) ? "" : idnum);
+            sb.AppendFormat("idnum        :{0}\r\n", string.IsNullOrEmpty(idnum) ? "" : "******");
             // The validate flag is not part of the dump.
             sb.AppendFormat("wrkdate      :{0}\r\n", string.IsNullOrEmpty(wrkdate) ? "" : wrkdate);
 
@@ -456,9 +456,8 @@ namespace IxroTra.Entity
             if (!string.IsNullOrEmpty(currency)) sb.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(currency));
             // A zero amount is left out of the message entirely, the same way as an empty string
             // field. F2 always writes two decimals, so 12.5 becomes "12.50" and 12.345 becomes
-            // "12.35". The separator comes from the current culture, while FromMsgString always
-            // reads '.'.
-            if (paymoney != 0) sb.AppendFormat("<paymoney>{0}</paymoney>\r\n", paymoney.ToString("F2"));
+            // "12.35". The separator is always '.', which FromMsgString reads.
+            if (paymoney != 0) sb.AppendFormat("<paymoney>{0}</paymoney>\r\n", paymoney.ToString("F2", CultureInfo.InvariantCulture));
             if (!string.IsNullOrEmpty(memo)) sb.AppendFormat("<memo>{0}</memo>\r\n", SecurityElement.Escape(memo));
             if (!string.IsNullOrEmpty(alternameflag)) sb.AppendFormat("<alternameflag>{0}</alternameflag>\r\n", SecurityElement.Escape(alternameflag));
             if (!string.IsNullOrEmpty(alteredname)) sb.AppendFormat("<alteredname>{0}</alteredname>\r\n", SecurityElement.Escape(alteredname));
@@ -507,9 +506,11 @@ namespace IxroTra.Entity
                 // With no resolver, DTD and external entity references in the reply are not
                 // fetched from files or the network while the message is parsed.
                 xmlReader.XmlResolver = null;
+                xmlReader.DtdProcessing = DtdProcessing.Prohibit;
                 // The loop reads until the end of the document. Malformed XML throws an
                 // XmlException out of this method, and nothing is returned in that case.
-                while (xmlReader.Read())
+                XmlUtil nodes = new XmlUtil(xmlReader);
+                while (nodes.Read())
                 {
                     // Only direct children of the root element (depth 1) are mapped. The root's
                     // name and namespace are not checked, and deeper elements and all attributes

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Security;
 
@@ -144,7 +145,7 @@ namespace IxroTra.Entity
                 strbui.AppendFormat("<ocurrency>{0}</ocurrency>\r\n", SecurityElement.Escape(this.ocurrency));
             // Zero is treated as "not set", so a zero amount never appears in the message.
             if (opaymoney != 0)
-                strbui.AppendFormat("<opaymoney>{0}</opaymoney>\r\n", this.opaymoney);
+                strbui.AppendFormat("<opaymoney>{0}</opaymoney>\r\n", this.opaymoney.ToString(CultureInfo.InvariantCulture));
             if (!string.IsNullOrEmpty(memo))
                 strbui.AppendFormat("<memo>{0}</memo>\r\n", SecurityElement.Escape(this.memo));
             strbui.Append("</ReversApply>");
@@ -174,12 +175,14 @@ namespace IxroTra.Entity
                 // With no resolver, external DTDs and entities are never fetched while reading, so
                 // incoming text cannot make the parser open files or network addresses.
                 xmlReader.XmlResolver = null;
+                xmlReader.DtdProcessing = DtdProcessing.Prohibit;
 
                 // 读取第一层次的东西
                 // 表示文字节点；
                 // #text表示末端，XmlNodeType.Text
                 // #whitespace间的空格，XmlNodeType.Whitespace 
-                while (xmlReader.Read())
+                XmlUtil nodes = new XmlUtil(xmlReader);
+                while (nodes.Read())
                 {
                     // Depth 1 means direct children of the root element, whatever the root's name
                     // or namespace. Deeper elements and unknown names are ignored, and a field
@@ -189,7 +192,7 @@ namespace IxroTra.Entity
                         if (xmlReader.Name == "subdate")
                         {
                             // ReadElementContentAsString moves the reader past the end tag, so the
-                            // next Read() in the loop starts from the node after this element.
+                            // loop goes on from the node after this element.
                             entity.subdate = xmlReader.ReadElementContentAsString();
                         }
                         else if (xmlReader.Name == "omsgtype")

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Security;
 
@@ -151,7 +152,7 @@ public class SingleAcpEntity: ITransEntity {
 		// paymoney at its default of 0, so the round trip still holds.
 		if (this.paymoney != 0) {
 			// Always two decimals, e.g. 12.5 is sent as "12.50" and 3 as "3.00".
-			sb.AppendFormat("<paymoney>{0}</paymoney>\r\n", this.paymoney.ToString("F2"));
+			sb.AppendFormat("<paymoney>{0}</paymoney>\r\n", this.paymoney.ToString("F2", CultureInfo.InvariantCulture));
 		}
 		if (!String.IsNullOrEmpty(this.contractno)) {
 			sb.AppendFormat("<contractno>{0}</contractno>\r\n", SecurityElement.Escape(this.contractno));
@@ -188,7 +189,9 @@ public class SingleAcpEntity: ITransEntity {
 				// With no resolver, external DTDs and entities in the incoming message are never
 				// fetched.
 				reader.XmlResolver = null;
-				while (reader.Read()) {
+				reader.DtdProcessing = DtdProcessing.Prohibit;
+				XmlUtil nodes = new XmlUtil(reader);
+				while (nodes.Read()) {
 					// Only direct children of the root are read, so nested elements are skipped.
 					// The root's name and namespace are not checked, and element order does not
 					// matter.

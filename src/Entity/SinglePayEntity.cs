@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Security;
 
@@ -209,7 +210,7 @@ namespace IxroTra.Entity
                 strbui.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(this.currency));
             // A zero amount is treated as unset and is left out completely.
             if (paymoney != 0)
-                strbui.AppendFormat("<paymoney>{0}</paymoney>\r\n", this.paymoney.ToString("F2"));
+                strbui.AppendFormat("<paymoney>{0}</paymoney>\r\n", this.paymoney.ToString("F2", CultureInfo.InvariantCulture));
             if (!string.IsNullOrEmpty(memo))
                 strbui.AppendFormat("<memo>{0}</memo>\r\n", SecurityElement.Escape(this.memo));
             if (!string.IsNullOrEmpty(alternameflag))
@@ -241,12 +242,14 @@ namespace IxroTra.Entity
                 // With no resolver, external DTDs and entities in the incoming text are never
                 // loaded.
                 xmlReader.XmlResolver = null;
+                xmlReader.DtdProcessing = DtdProcessing.Prohibit;
                 
                 // 读取第一层次的东西
                 // 表示文字节点；
                 // #text表示末端，XmlNodeType.Text
                 // #whitespace间的空格，XmlNodeType.Whitespace 
-                while (xmlReader.Read()) 
+                XmlUtil nodes = new XmlUtil(xmlReader);
+                while (nodes.Read()) 
                 {
                     // Only direct children of the root are considered. Unknown names and nested
                     // elements are skipped, and a missing element leaves its field null, or 0 for
@@ -267,9 +270,8 @@ namespace IxroTra.Entity
                         {
                             // These checks are separate ifs instead of else-ifs. After one read
                             // moves the reader onto a following sibling element, a check further
-                            // down this chain can match that sibling in the same pass, but a check
-                            // earlier in the chain cannot. Reordering these blocks changes which
-                            // adjacent elements get read.
+                            // down this chain can match that sibling in the same pass, and a check
+                            // earlier in the chain matches it in the next pass.
                             if (xmlReader.Name == "corpno")
                             {
                                 entity.corpno = xmlReader.ReadElementContentAsString();

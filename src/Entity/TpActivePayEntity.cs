@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Text;
+using System.Security;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 
 
@@ -173,8 +175,7 @@ namespace IxroTra.Entity {
         /// <summary>
         /// Builds the request XML by hand. Empty strings and zero amounts are left out entirely, so
         /// a value of exactly 0 can never be sent and the receiver sees it as absent. Values are
-        /// inserted without escaping, so a name or remark containing &amp; or &lt; produces XML
-        /// that will not parse.
+        /// escaped, so a name or remark may contain &amp; or &lt;.
         /// </summary>
         public string ToMsgString() {
             StringBuilder sb = new StringBuilder();
@@ -186,29 +187,28 @@ namespace IxroTra.Entity {
             sb.Append("<TpactivePay xmlns=\"mellerel.tws.pay.tpactivepay\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">\r\n");
             // Elements go out in a fixed order. Keep that order if the receiver validates against
             // a sequence schema.
-            if (!string.IsNullOrEmpty(subdate)) sb.AppendFormat("<subdate>{0}</subdate>\r\n", subdate);//提交日期YYYYMMDD
-            if (!string.IsNullOrEmpty(outid)) sb.AppendFormat("<outid>{0}</outid>\r\n", outid);
-            if (!string.IsNullOrEmpty(corpno)) sb.AppendFormat("<corpno>{0}</corpno>\r\n", corpno);
-            if (!string.IsNullOrEmpty(transcode)) sb.AppendFormat("<transcode>{0}</transcode>\r\n", transcode);
-            if (!string.IsNullOrEmpty(productcode)) sb.AppendFormat("<productcode>{0}</productcode>\r\n", productcode);//产品代码
-            if (!string.IsNullOrEmpty(billcorpno)) sb.AppendFormat("<billcorpno>{0}</billcorpno>\r\n", billcorpno);//缴费单位编号
-            if (!string.IsNullOrEmpty(billtype)) sb.AppendFormat("<billtype>{0}</billtype>\r\n", billtype);//险种类型
-            if (!string.IsNullOrEmpty(feeitem)) sb.AppendFormat("<feeitem>{0}</feeitem>\r\n", feeitem);//收费项目
-            if (!string.IsNullOrEmpty(billno)) sb.AppendFormat("<billno>{0}</billno>\r\n", billno);//缴费单编号
-            if (!string.IsNullOrEmpty(billperiod)) sb.AppendFormat("<billperiod>{0}</billperiod>\r\n", billperiod);//缴费期号
-            if (!string.IsNullOrEmpty(paybankno)) sb.AppendFormat("<paybankno>{0}</paybankno>\r\n", paybankno);//付款开户行行号
-            if (!string.IsNullOrEmpty(payaccbankno)) sb.AppendFormat("<payaccbankno>{0}</payaccbankno>\r\n", payaccbankno);//付款开户行联行号
-            if (!string.IsNullOrEmpty(payaccno)) sb.AppendFormat("<payaccno>{0}</payaccno>\r\n", payaccno);//付款账户账号
-            if (!string.IsNullOrEmpty(payaccname)) sb.AppendFormat("<payaccname>{0}</payaccname>\r\n", payaccname);//付款账户名称
-            if (!string.IsNullOrEmpty(currency)) sb.AppendFormat("<currency>{0}</currency>\r\n", currency);//币种
-            // "F2" always writes two decimals, so 12.5 goes out as 12.50. It uses the current
-            // culture, so under a comma-decimal culture the text would not parse as an XML
-            // decimal.
-            if (billmoney != 0) sb.AppendFormat("<billmoney>{0}</billmoney>\r\n", billmoney.ToString("F2"));//缴费单金额
-            if (feemoney != 0) sb.AppendFormat("<feemoney>{0}</feemoney>\r\n", feemoney.ToString("F2"));//手续费
-            if (paymoney != 0) sb.AppendFormat("<paymoney>{0}</paymoney>\r\n", paymoney.ToString("F2"));//实缴金额
-            if (!string.IsNullOrEmpty(billremark)) sb.AppendFormat("<billremark>{0}</billremark>\r\n", billremark);//缴费摘要
-            if (!string.IsNullOrEmpty(memo)) sb.AppendFormat("<memo>{0}</memo>\r\n", memo);
+            if (!string.IsNullOrEmpty(subdate)) sb.AppendFormat("<subdate>{0}</subdate>\r\n", SecurityElement.Escape(subdate));//提交日期YYYYMMDD
+            if (!string.IsNullOrEmpty(outid)) sb.AppendFormat("<outid>{0}</outid>\r\n", SecurityElement.Escape(outid));
+            if (!string.IsNullOrEmpty(corpno)) sb.AppendFormat("<corpno>{0}</corpno>\r\n", SecurityElement.Escape(corpno));
+            if (!string.IsNullOrEmpty(transcode)) sb.AppendFormat("<transcode>{0}</transcode>\r\n", SecurityElement.Escape(transcode));
+            if (!string.IsNullOrEmpty(productcode)) sb.AppendFormat("<productcode>{0}</productcode>\r\n", SecurityElement.Escape(productcode));//产品代码
+            if (!string.IsNullOrEmpty(billcorpno)) sb.AppendFormat("<billcorpno>{0}</billcorpno>\r\n", SecurityElement.Escape(billcorpno));//缴费单位编号
+            if (!string.IsNullOrEmpty(billtype)) sb.AppendFormat("<billtype>{0}</billtype>\r\n", SecurityElement.Escape(billtype));//险种类型
+            if (!string.IsNullOrEmpty(feeitem)) sb.AppendFormat("<feeitem>{0}</feeitem>\r\n", SecurityElement.Escape(feeitem));//收费项目
+            if (!string.IsNullOrEmpty(billno)) sb.AppendFormat("<billno>{0}</billno>\r\n", SecurityElement.Escape(billno));//缴费单编号
+            if (!string.IsNullOrEmpty(billperiod)) sb.AppendFormat("<billperiod>{0}</billperiod>\r\n", SecurityElement.Escape(billperiod));//缴费期号
+            if (!string.IsNullOrEmpty(paybankno)) sb.AppendFormat("<paybankno>{0}</paybankno>\r\n", SecurityElement.Escape(paybankno));//付款开户行行号
+            if (!string.IsNullOrEmpty(payaccbankno)) sb.AppendFormat("<payaccbankno>{0}</payaccbankno>\r\n", SecurityElement.Escape(payaccbankno));//付款开户行联行号
+            if (!string.IsNullOrEmpty(payaccno)) sb.AppendFormat("<payaccno>{0}</payaccno>\r\n", SecurityElement.Escape(payaccno));//付款账户账号
+            if (!string.IsNullOrEmpty(payaccname)) sb.AppendFormat("<payaccname>{0}</payaccname>\r\n", SecurityElement.Escape(payaccname));//付款账户名称
+            if (!string.IsNullOrEmpty(currency)) sb.AppendFormat("<currency>{0}</currency>\r\n", SecurityElement.Escape(currency));//币种
+            // "F2" always writes two decimals, so 12.5 goes out as 12.50, with a dot whatever the
+            // current culture.
+            if (billmoney != 0) sb.AppendFormat("<billmoney>{0}</billmoney>\r\n", billmoney.ToString("F2", CultureInfo.InvariantCulture));//缴费单金额
+            if (feemoney != 0) sb.AppendFormat("<feemoney>{0}</feemoney>\r\n", feemoney.ToString("F2", CultureInfo.InvariantCulture));//手续费
+            if (paymoney != 0) sb.AppendFormat("<paymoney>{0}</paymoney>\r\n", paymoney.ToString("F2", CultureInfo.InvariantCulture));//实缴金额
+            if (!string.IsNullOrEmpty(billremark)) sb.AppendFormat("<billremark>{0}</billremark>\r\n", SecurityElement.Escape(billremark));//缴费摘要
+            if (!string.IsNullOrEmpty(memo)) sb.AppendFormat("<memo>{0}</memo>\r\n", SecurityElement.Escape(memo));
             sb.Append("</TpactivePay>");
             return sb.ToString();
         }
@@ -232,17 +232,17 @@ namespace IxroTra.Entity {
                     // With no resolver, DTDs and external entities referenced in the reply are
                     // never fetched.
                     rd.XmlResolver = null;
-                    while (rd.Read()) {
+                    rd.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(rd);
+                    while (nodes.Read()) {
                         // Only direct children of the root are read. Depth 0 is the root, so
                         // nested elements with the same names are ignored.
                         if (rd.NodeType == XmlNodeType.Element && rd.Depth == 1) {
                             //提交日期YYYYMMDD
                             if (rd.Name == "subdate") {
-                                // ReadElementContentAsString moves the reader past the end tag.
-                                // The next Read then moves on again, so an element that directly
-                                // follows a read one can be skipped. Sibling elements separated by
-                                // whitespace or line breaks, like the ones ToMsgString writes, are
-                                // all still reached.
+                                // ReadElementContentAsString moves the reader past the end tag,
+                                // and the loop goes on from there, so an element that directly
+                                // follows a read one is still reached.
                                 e.subdate = rd.ReadElementContentAsString();
                             } 
                             else if (rd.Name == "outid") {

@@ -57,7 +57,8 @@ namespace IxroTra.Response
                     // The inner subtree reader limits field matching to this detail's own
                     // elements, so one detail's fields never leak into the next.
                     XmlReader sub = subreader.ReadSubtree();
-                    while (sub.Read())
+                    XmlUtil nodes = new XmlUtil(sub);
+                    while (nodes.Read())
                     {
                         if (sub.NodeType == XmlNodeType.Element)
                         {

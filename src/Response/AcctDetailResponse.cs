@@ -49,7 +49,9 @@ namespace IxroTra.Response
             {
                 using (XmlTextReader reader = new XmlTextReader(ms))
                 {
-                    while (reader.Read())
+                    reader.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(reader);
+                    while (nodes.Read())
                     {
                         if (reader.NodeType == XmlNodeType.Element && reader.Depth == 1)
                         {

@@ -16,6 +16,7 @@ namespace IxroTra.Response
 			using (XmlTextReader reader = new XmlTextReader(stream))
 			{	
 			     reader.XmlResolver = null;
+			     reader.DtdProcessing = DtdProcessing.Prohibit;
 			     bool moved = false;
 			     while (moved || reader.Read())
 			     {

@@ -92,7 +92,9 @@ namespace IxroTra.Response
             {
                 using (XmlTextReader reader = new XmlTextReader(ms))
                 {
-                    while (reader.Read())
+                    reader.DtdProcessing = DtdProcessing.Prohibit;
+                    XmlUtil nodes = new XmlUtil(reader);
+                    while (nodes.Read())
                     {
                         // At depth 1, only status, remark and the req* fields are read. Procode is
                         // read only at depth 2, so a procode directly under the root is ignored

@@ -94,7 +94,8 @@ namespace IxroTra.Response {
                     XmlReader detailReader = subreader.ReadSubtree();
                     // Unknown elements are skipped. Fields that are absent keep their defaults:
                     // null for strings and 0 for numbers.
-                    while (detailReader.Read()) {
+                    XmlUtil nodes = new XmlUtil(detailReader);
+                    while (nodes.Read()) {
                         if (detailReader.NodeType == XmlNodeType.Element) {
                             if (detailReader.Name == "lstno") {
                                 // ReadElementContentAsInt and ReadElementContentAsDecimal throw on
@@ -110,6 +111,8 @@ namespace IxroTra.Response {
                                 detail.procode = detailReader.ReadElementContentAsString();
                             } else if (detailReader.Name == "prodesc") {
                                 detail.prodesc = detailReader.ReadElementContentAsString();
+                            } else if (detailReader.Name == "paymoney") {
+                                detail.paymoney = detailReader.ReadElementContentAsDecimal();
                             } else if (detailReader.Name == "dttrnmoney") {
                                 detail.trnmoney = detailReader.ReadElementContentAsDecimal();
                             } else if (detailReader.Name == "custaccno") {

@@ -34,7 +34,9 @@ namespace IxroTra.Response {
             byte[] byteStr = StrUtil.StrToBytes(msg);
             using (MemoryStream ms = new MemoryStream(byteStr))
             using (XmlTextReader reader = new XmlTextReader(ms)) {
-                while (reader.Read()) {
+                reader.DtdProcessing = DtdProcessing.Prohibit;
+                XmlUtil nodes = new XmlUtil(reader);
+                while (nodes.Read()) {
                     // Depth 1 restricts matching to direct children of the root. Elements with the
                     // same names inside details, such as status, are not mistaken for the
                     // top-level ones.

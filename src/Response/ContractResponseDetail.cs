@@ -187,7 +187,8 @@ namespace IxroTra.Response {
                     XmlReader detailReader = subreader.ReadSubtree();
                     // Elements are matched by name at any depth inside the detail, and the last
                     // occurrence wins. Unrecognised elements are ignored.
-                    while (detailReader.Read()) {
+                    XmlUtil nodes = new XmlUtil(detailReader);
+                    while (nodes.Read()) {
                         if (detailReader.NodeType == XmlNodeType.Element) {
                             if (detailReader.Name == "lstno") {
                                 // The typed reads (lstno, oncelimit, monthnumlimit, monthlimit)

@@ -50,7 +50,9 @@ namespace IxroTra.Response {
             byte[] byteStr = StrUtil.StrToBytes(msg);
             using (MemoryStream ms = new MemoryStream(byteStr))
             using (XmlTextReader reader = new XmlTextReader(ms)) {
-                while (reader.Read()) {
+                reader.DtdProcessing = DtdProcessing.Prohibit;
+                XmlUtil nodes = new XmlUtil(reader);
+                while (nodes.Read()) {
                     if (reader.NodeType == XmlNodeType.Element && reader.Depth == 1) {
                         if (reader.Name == "status") {
                             status = reader.ReadElementContentAsString();

@@ -57,7 +57,9 @@ namespace IxroTra.Response
                 {
                     using (XmlTextReader reader = new XmlTextReader(ms))
                     {
-                        while (reader.Read())
+                        reader.DtdProcessing = DtdProcessing.Prohibit;
+                        XmlUtil nodes = new XmlUtil(reader);
+                        while (nodes.Read())
                         {
                             // Depth 1 limits matching to children of the root, so same-named
                             // elements nested deeper are ignored.

@@ -1,7 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml;
 using IxroTra.Entity;
 using Xunit;
 
@@ -23,7 +27,7 @@ namespace IxroTra.Tests
             foreach (var p in type.GetProperties().Where(p => p.CanWrite && p.GetSetMethod() != null))
             {
                 int n = seed + p.Name.Length;
-                if (p.PropertyType == typeof(string)) p.SetValue(o, p.Name + seed);
+                if (p.PropertyType == typeof(string)) p.SetValue(o, p.Name + " & <" + seed + ">");
                 else if (p.PropertyType == typeof(decimal)) p.SetValue(o, n + 0.25m);
                 else if (p.PropertyType == typeof(int) || p.PropertyType == typeof(int?)) p.SetValue(o, n);
                 else if (typeof(IList).IsAssignableFrom(p.PropertyType))
@@ -54,15 +58,52 @@ namespace IxroTra.Tests
             }
         }
 
+        static ITransEntity Create(string name)
+        {
+            return (ITransEntity)Activator.CreateInstance(typeof(ITransEntity).Assembly.GetTypes().Single(t => t.Name == name));
+        }
+
+        // Fields with markup, amounts under a culture with a decimal comma, and the message also read
+        // back with no whitespace between its elements.
         [Theory]
         [MemberData(nameof(EntityTypes))]
         public void EveryFieldComesBackFromTheMessage(string name)
         {
-            var type = typeof(ITransEntity).Assembly.GetTypes().Single(t => t.Name == name);
+            var type = Create(name).GetType();
             var entity = (ITransEntity)Filled(type, 1);
-            var back = entity.FromMsgString(entity.ToMsgString());
-            AssertSame(entity, back);
-            Assert.Contains(type.GetProperties().First(p => p.PropertyType == typeof(string)).Name + "1", entity.ToString());
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string msg = entity.ToMsgString();
+                AssertSame(entity, entity.FromMsgString(msg));
+                AssertSame(entity, entity.FromMsgString(Regex.Replace(msg, @">\s+<", "><")));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            string text = entity.ToString();
+            Assert.Contains((string)type.GetProperties().First(p => p.PropertyType == typeof(string)).GetValue(entity), text);
+            foreach (var secret in type.GetProperties().Where(p => new[] { "pwd", "track2", "track3", "idnum" }.Contains(p.Name)))
+                Assert.DoesNotContain((string)secret.GetValue(entity), text);
+        }
+
+        [Theory]
+        [MemberData(nameof(EntityTypes))]
+        public void EntityWithNothingSetIsWrittenAndReadBack(string name)
+        {
+            var entity = Create(name);
+            Assert.NotNull(entity.ToString());
+            Assert.NotNull(entity.FromMsgString(entity.ToMsgString()).ToMsgString());
+        }
+
+        [Theory]
+        [MemberData(nameof(EntityTypes))]
+        public void MessageWithADocumentTypeIsRefused(string name)
+        {
+            Assert.Throws<XmlException>(() => Create(name).FromMsgString(
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n<!DOCTYPE m [<!ENTITY e \"v\">]>\r\n<m>\r\n<memo>&e;</memo>\r\n</m>"));
         }
 
         [Theory]

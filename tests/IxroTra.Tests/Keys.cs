@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 
 // Library and stand-in alike append to one log file that nothing locks: run one test at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -21,14 +22,41 @@ namespace IxroTra.Tests
 
         public static string GatewayUrl { get { return gateway.Value; } }
 
-        static string StartGateway()
+        static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            return port;
+        }
+
+        static string StartGateway()
+        {
+            int port = FreePort();
             Gateway.Program.Start(port);
             return "http://127.0.0.1:" + port + "/";
+        }
+
+        /// <summary>Answers one POST with this body and bodyencrypt header, and returns its URL.</summary>
+        public static string AnswerOnce(string body, string bodyEncrypt)
+        {
+            string url = "http://127.0.0.1:" + FreePort() + "/";
+            var listener = new HttpListener();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            listener.BeginGetContext(result =>
+            {
+                var context = listener.EndGetContext(result);
+                new StreamReader(context.Request.InputStream).ReadToEnd();
+                byte[] data = Encoding.UTF8.GetBytes(body);
+                context.Response.Headers["bodyencrypt"] = bodyEncrypt;
+                context.Response.ContentLength64 = data.Length;
+                context.Response.OutputStream.Write(data, 0, data.Length);
+                context.Response.Close();
+                listener.Close();
+            }, null);
+            return url;
         }
     }
 }

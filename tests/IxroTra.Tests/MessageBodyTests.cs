@@ -35,6 +35,8 @@ namespace IxroTra.Tests
             var entity = (AcctVerifyEntity)new MsgReceiver(header, Receive()).ParseMsgBody(Convert.ToBase64String(body));
             Assert.Equal("张三", entity.acctname);
             Assert.Equal("6222001", entity.acctno);
+            var contract = new MsgReceiver(header, Receive()) { entity = new ContractChangeEntity() }.ParseMsgBody(Convert.ToBase64String(body));
+            Assert.Equal("张三", Assert.IsType<ContractChangeEntity>(contract).acctname);
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Web;
 using IxroTra.Entity;
 using IxroTra.Response;
@@ -61,6 +63,26 @@ namespace IxroTra.Tests
             Assert.Equal("1", response.status);
             Assert.Equal("signature check failed", response.remark);
             Assert.Null(response.acctname);
+        }
+
+        [Fact]
+        public void ReplyThatCannotBeOpenedThrows()
+        {
+            var parameters = Params();
+            parameters.wsAddr = Keys.AnswerOnce("<Reply>\r\n<status>0</status>\r\n</Reply>", "1");
+            Assert.Throws<FormatException>(() => new MsgSender(Header("0", true), Account(), parameters).Send(new AcctVerifyResponse()));
+        }
+
+        [Fact]
+        public void EncryptedBodiesAreNotLoggedInPlain()
+        {
+            var account = Account();
+            account.outid = Guid.NewGuid().ToString();
+            var response = new AcctVerifyResponse();
+            new MsgSender(Header("1", true), account, Params()).Send(response);
+            Assert.Equal("0", response.status);
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VELLADOR", "simulator" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+            Assert.DoesNotContain(account.outid, File.ReadAllText(log));
         }
 
         [Fact]
