@@ -66,8 +66,7 @@ namespace IxroTra.Tests
         {
             string line = "logged " + Guid.NewGuid();
             Logger.Log(line);
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VELLADOR", "simulator" + DateTime.Now.ToString("yyyyMMdd") + ".log");
-            Assert.Contains(line, File.ReadAllText(file));
+            Assert.Contains(line, File.ReadAllText(Keys.LogFile));
         }
     }
 }

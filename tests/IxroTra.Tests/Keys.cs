@@ -22,6 +22,12 @@ namespace IxroTra.Tests
 
         public static string GatewayUrl { get { return gateway.Value; } }
 
+        /// <summary>Today's log file, where Logger.Log appends.</summary>
+        public static string LogFile
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VELLADOR", "simulator" + DateTime.Now.ToString("yyyyMMdd") + ".log"); }
+        }
+
         static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);

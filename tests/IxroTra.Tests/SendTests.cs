@@ -81,8 +81,7 @@ namespace IxroTra.Tests
             var response = new AcctVerifyResponse();
             new MsgSender(Header("1", true), account, Params()).Send(response);
             Assert.Equal("0", response.status);
-            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VELLADOR", "simulator" + DateTime.Now.ToString("yyyyMMdd") + ".log");
-            Assert.DoesNotContain(account.outid, File.ReadAllText(log));
+            Assert.DoesNotContain(account.outid, File.ReadAllText(Keys.LogFile));
         }
 
         [Fact]
