@@ -38,8 +38,7 @@ namespace IxroTra {
          */
         public static byte[] DecryptToBytes(String msg, String keyFile, String passwd) {
             byte[] data = StrUtil.strToToHexByte(msg);
-            byte[] org = Decrypt(data, keyFile, passwd);
-            return org;
+            return Decrypt(data, keyFile, passwd);
         }
 
         /// <summary>
@@ -65,7 +64,7 @@ namespace IxroTra {
             X509Certificate2 cert = new X509Certificate2(certFile);
             // The cast requires the certificate's public key to be RSA; any other key type throws
             // InvalidCastException.
-            RSACryptoServiceProvider rSAProvider = (RSACryptoServiceProvider) cert.PublicKey.Key;
+            RSACryptoServiceProvider rsa = (RSACryptoServiceProvider) cert.PublicKey.Key;
             // Example: a 500-byte message becomes chunks of 244, 244 and 12 bytes, which produce 3
             // × 256 = 768 output bytes.
             using (MemoryStream buffer = new MemoryStream(msg)) {
@@ -81,7 +80,7 @@ namespace IxroTra {
                         // encrypting trailing zero bytes.
                         byte[] tmp = new byte[contentLen];
                         Array.Copy(temp, tmp, contentLen);
-                        byte[] encrypt = rSAProvider.Encrypt(tmp, false);
+                        byte[] encrypt = rsa.Encrypt(tmp, false);
                         output.Write(encrypt, 0, encrypt.Length);
                     }
                     return output.ToArray();
@@ -106,8 +105,7 @@ namespace IxroTra {
             // MachineKeySet stores the imported private key in the machine key store, which lets
             // it be used where no user profile is loaded.
             X509Certificate2 cert = new X509Certificate2(pfxFile, pfxPwd,X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable);
-            RSACryptoServiceProvider rSAProvider = (RSACryptoServiceProvider) cert.PrivateKey;
-            byte[] EncryptedData;
+            RSACryptoServiceProvider rsa = (RSACryptoServiceProvider) cert.PrivateKey;
             using (
                 MemoryStream buffer = new MemoryStream(msg)) {
                 byte[] temp = new byte[MAX_DECRYPT_BLOCK];
@@ -123,12 +121,11 @@ namespace IxroTra {
                         Array.Copy(temp, tmp, contentLen);
                         // The plaintext blocks are appended in order, reversing Encrypt's
                         // chunking.
-                        byte[] encrypt = rSAProvider.Decrypt(tmp, false);
-                        output.Write(encrypt, 0, encrypt.Length);
+                        byte[] decrypt = rsa.Decrypt(tmp, false);
+                        output.Write(decrypt, 0, decrypt.Length);
                     }
                         //调用RSACryptoServiceProvider的方法实现解密Decrypt
-                        EncryptedData = output.ToArray();
-                        return EncryptedData;
+                        return output.ToArray();
                 }
             }
         }

@@ -17,7 +17,7 @@ namespace IxroTra
     public  static string SignMsg(string msg, string pfxfile,string pwd)
     {
     	byte[] message = StrUtil.StrToBytes(msg);
-    	byte[] signature = IxroTra.Signer.SignBytes(message,pfxfile,pwd);
+    	byte[] signature = SignBytes(message,pfxfile,pwd);
     	return StrUtil.byteToHexStr(signature);      
     }
     
@@ -76,8 +76,7 @@ namespace IxroTra
         X509Certificate2 cert = new X509Certificate2(certFile);
         RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
         rsa.FromXmlString(cert.PublicKey.Key.ToXmlString(false));
-        bool msg = rsa.VerifyData(hashedData, "SHA1", signature);
-        return msg;
+        return rsa.VerifyData(hashedData, "SHA1", signature);
     }
  
   }

@@ -27,17 +27,17 @@ namespace IxroTra
 				hexString += " ";
 
 				
-				byte[] hexaryNumber = new byte[hexString.Length / 2];
+				byte[] bytes = new byte[hexString.Length / 2];
 
 				
-				for (int i = 0; i < hexaryNumber.Length; i++)
+				for (int i = 0; i < bytes.Length; i++)
 
 				{
 
-				hexaryNumber[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
+				bytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
 
 				}
-		  return hexaryNumber;
+		  return bytes;
     }
     //字节数组转16进制字符串 
     public static string byteToHexStr(byte[] bytes) 
