@@ -60,10 +60,6 @@ namespace IxroTra
         {
             string rawMsg = this.Msg;
 
-            var signPfxPath = transparamters.signPfxPath;
-
-            var signPfxPwd = transparamters.signPfxPwd;
-
             var zip = header.zipType != "0" && !string.IsNullOrEmpty(header.zipType);
 
             var encrypt = transparamters.encryptFlag;
@@ -84,8 +80,7 @@ namespace IxroTra
                 transportMsg = Encryptor.Encrypt(transportMsg, encryptCrtPath);
             }
 
-            var res = StrUtil.byteToHexStr(transportMsg);
-            return res;
+            return StrUtil.byteToHexStr(transportMsg);
         }
 
         /// <summary>
@@ -97,7 +92,6 @@ namespace IxroTra
             var msgBody = PackageMsgBody();
             var data = new StringBuilder();
             var sendTime = DateTime.Now.ToString("yyyyMMddHHmmss");
-            data.AppendFormat("");
             data.AppendFormat("gatewayversion={0}&", header.gatewayVersion);
             data.AppendFormat("msgbody={0}&", msgBody);
             data.AppendFormat("msgno={0}&", header.msgNo.ToString());
@@ -152,7 +146,6 @@ namespace IxroTra
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(transparamters.wsAddr);
             var data = PackagePostMsg();
             byte[] byteArray = StrUtil.StrToBytes(data);
-            string s = StrUtil.BytesToStr(byteArray);
             request.Method = "POST";
             request.ContentLength = byteArray.LongLength;
             request.ContentType = "application/x-www-form-urlencoded";
@@ -182,14 +175,14 @@ namespace IxroTra
             {
                 var result = res.orignalMsg;
                 if (res.bodyEncrypt == "1" && res.bodyZip != "1")
-                    result = IxroTra.Encryptor.DecryptToString(res.orignalMsg, transparamters.signPfxPath,
+                    result = Encryptor.DecryptToString(res.orignalMsg, transparamters.signPfxPath,
                         transparamters.signPfxPwd);
                 if (res.bodyZip == "1")
                 {
                     var zipped = res.bodyEncrypt == "1"
-                        ? IxroTra.Encryptor.DecryptToBytes(res.orignalMsg, transparamters.signPfxPath, transparamters.signPfxPwd)
-                        : IxroTra.StrUtil.strToToHexByte(result);
-                    result = IxroTra.StrUtil.BytesToStr(IxroTra.Zipper.DeCompress(zipped));
+                        ? Encryptor.DecryptToBytes(res.orignalMsg, transparamters.signPfxPath, transparamters.signPfxPwd)
+                        : StrUtil.strToToHexByte(result);
+                    result = StrUtil.BytesToStr(Zipper.DeCompress(zipped));
                 }
                 res.msg = result;
             }

@@ -27,8 +27,7 @@ namespace IxroTra
 		{
 			string orimsgbody = entity.ToMsgString();
 			string signpfx = transparamters.signPfxPath;
-			string signPfxPwd = transparamters.signPfxPwd;
-			bool needCompress = (header.zipType=="0" || string.IsNullOrEmpty(header.zipType))?false:true;
+			bool needCompress = header.zipType!="0" && !string.IsNullOrEmpty(header.zipType);
 			bool encryptFlag = transparamters.encryptFlag;
 			string encCrtFile =  transparamters.encryptCrtPath;
 			Logger.Log("orimsgbody:" + (encryptFlag ? "******" : orimsgbody));
@@ -62,7 +61,6 @@ namespace IxroTra
 			StringBuilder builder = new StringBuilder();
 			string strSendTime = DateTime.Now.ToString("yyyyMMddHHmmss");
 			
-			builder.AppendFormat("");
 			if(!string.IsNullOrEmpty(this.header.gatewayVersion))
 				builder.AppendFormat("gatewayversion={0}&",this.header.gatewayVersion);
 			if(!string.IsNullOrEmpty(msgBody))
