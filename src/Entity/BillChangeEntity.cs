@@ -194,9 +194,9 @@ namespace IxroTra.Entity
             // A zero amount is not written at all, so the receiver cannot tell 0 from absent.
             // Nonzero amounts use default decimal formatting, keeping the value's own scale: 12.5m
             // goes out as "12.5", 12.50m as "12.50".
-            if (this.billmoney != (decimal)0.0) { str.AppendFormat("<billmoney>{0}</billmoney>\r\n", this.billmoney.ToString(CultureInfo.InvariantCulture)); }
+            if (this.billmoney != 0) { str.AppendFormat("<billmoney>{0}</billmoney>\r\n", this.billmoney.ToString(CultureInfo.InvariantCulture)); }
 
-            if (this.feemoney != (decimal)0.0) { str.AppendFormat("<feemoney>{0}</feemoney>\r\n", this.feemoney.ToString(CultureInfo.InvariantCulture)); }
+            if (this.feemoney != 0) { str.AppendFormat("<feemoney>{0}</feemoney>\r\n", this.feemoney.ToString(CultureInfo.InvariantCulture)); }
 
             if (string.IsNullOrEmpty(this.effectdate) == false) { str.AppendFormat("<effectdate>{0}</effectdate>\r\n", SecurityElement.Escape(this.effectdate)); }
 

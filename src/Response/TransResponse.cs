@@ -86,7 +86,7 @@ namespace IxroTra.Response
         public override string ToString()
         {
             // A null message gives an empty string rather than null.
-            return string.IsNullOrEmpty(orignalMsg) ? "" : orignalMsg.ToString();
+            return string.IsNullOrEmpty(orignalMsg) ? "" : orignalMsg;
         }
 
         #endregion
