@@ -180,43 +180,43 @@ namespace IxroTra.Entity
                 if (subreader.NodeType == XmlNodeType.Element && subreader.Name == "detail")
                 {
                     BatSinglePayDetailEntity trEntity = new BatSinglePayDetailEntity();
-                    XmlReader xr10 = subreader.ReadSubtree();
-                    XmlUtil nodes = new XmlUtil(xr10);
+                    XmlReader detailReader = subreader.ReadSubtree();
+                    XmlUtil nodes = new XmlUtil(detailReader);
                     while (nodes.Read())
                     {
-                        if (xr10.NodeType == XmlNodeType.Element)
+                        if (detailReader.NodeType == XmlNodeType.Element)
                         {
-                            if (xr10.Name == "lstno")
-                            { trEntity.lstno = xr10.ReadElementContentAsInt(); }
+                            if (detailReader.Name == "lstno")
+                            { trEntity.lstno = detailReader.ReadElementContentAsInt(); }
                             else
                             {
                                 // Separate ifs, not else-if: after a read the reader sits on the
                                 // next node, which a later test in the same pass can also match
                                 // and read.
-                                if (xr10.Name == "outid")  //客户编号
-                                { trEntity.outid = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "contractno")  //合同编号
-                                { trEntity.contractno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "contractno")  //合同编号
-                                { trEntity.contractno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custaccbankno")
-                                { trEntity.custaccbankno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custaccname")
-                                { trEntity.custaccname = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custaccno")
-                                { trEntity.custaccno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custbankno")
-                                { trEntity.custbankno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "alternameflag")
-                                { trEntity.alternameflag = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "alteredname")
-                                { trEntity.alteredname = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custbankno")
-                                { trEntity.custbankno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "money")
-                                { trEntity.money = xr10.ReadElementContentAsDecimal(); }
-                                if (xr10.Name == "memo")
-                                { trEntity.memo = xr10.ReadElementContentAsString(); }
+                                if (detailReader.Name == "outid")  //客户编号
+                                { trEntity.outid = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "contractno")  //合同编号
+                                { trEntity.contractno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "contractno")  //合同编号
+                                { trEntity.contractno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custaccbankno")
+                                { trEntity.custaccbankno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custaccname")
+                                { trEntity.custaccname = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custaccno")
+                                { trEntity.custaccno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custbankno")
+                                { trEntity.custbankno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "alternameflag")
+                                { trEntity.alternameflag = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "alteredname")
+                                { trEntity.alteredname = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custbankno")
+                                { trEntity.custbankno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "money")
+                                { trEntity.money = detailReader.ReadElementContentAsDecimal(); }
+                                if (detailReader.Name == "memo")
+                                { trEntity.memo = detailReader.ReadElementContentAsString(); }
                             }
                         }
                     }

@@ -167,38 +167,38 @@ namespace IxroTra.Entity
                     // The subtree reader includes the detail element itself; reading it to the end
                     // leaves the outer reader on the detail end tag, so the outer loop continues
                     // with the next sibling.
-                    XmlReader xr10 = subreader.ReadSubtree();
-                    XmlUtil nodes = new XmlUtil(xr10);
+                    XmlReader detailReader = subreader.ReadSubtree();
+                    XmlUtil nodes = new XmlUtil(detailReader);
                     while (nodes.Read())
                     {
-                        if (xr10.NodeType == XmlNodeType.Element)
+                        if (detailReader.NodeType == XmlNodeType.Element)
                         {
-                            if (xr10.Name == "lstno")
-                            { trEntity.lstno = xr10.ReadElementContentAsInt(); }
+                            if (detailReader.Name == "lstno")
+                            { trEntity.lstno = detailReader.ReadElementContentAsInt(); }
                             else
                             {
                                 // These are separate ifs rather than else-if. After a
                                 // ReadElementContent call the reader has moved to the next node,
                                 // so a later test in the same pass can match and read that sibling
                                 // too; the next pass goes on from wherever the reader stands.
-                                if (xr10.Name == "outid")  //客户编号
-                                { trEntity.outid = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "contractno")  //合同编号
-                                { trEntity.contractno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "contractno")  //合同编号
-                                { trEntity.contractno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custaccbankno")
-                                { trEntity.custaccbankno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custaccname")
-                                { trEntity.custaccname = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custaccno")
-                                { trEntity.custaccno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "custbankno")
-                                { trEntity.custbankno = xr10.ReadElementContentAsString(); }
-                                if (xr10.Name == "money")
-                                { trEntity.money = xr10.ReadElementContentAsDecimal(); }
-                                if (xr10.Name == "memo")
-                                { trEntity.memo = xr10.ReadElementContentAsString(); }
+                                if (detailReader.Name == "outid")  //客户编号
+                                { trEntity.outid = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "contractno")  //合同编号
+                                { trEntity.contractno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "contractno")  //合同编号
+                                { trEntity.contractno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custaccbankno")
+                                { trEntity.custaccbankno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custaccname")
+                                { trEntity.custaccname = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custaccno")
+                                { trEntity.custaccno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "custbankno")
+                                { trEntity.custbankno = detailReader.ReadElementContentAsString(); }
+                                if (detailReader.Name == "money")
+                                { trEntity.money = detailReader.ReadElementContentAsDecimal(); }
+                                if (detailReader.Name == "memo")
+                                { trEntity.memo = detailReader.ReadElementContentAsString(); }
                             }
                         }
                     }

@@ -257,9 +257,9 @@ namespace IxroTra.Entity
             buffer.Append(@"{" + "\r\n");
             if (details != null)
             {
-                foreach (BatchTrnDetailEntity tax in details)
+                foreach (BatchTrnDetailEntity detail in details)
                 {
-                    buffer.Append(tax.ToString());
+                    buffer.Append(detail.ToString());
                 }
             }
             buffer.Append(@"}");

@@ -162,89 +162,89 @@ namespace IxroTra.Entity
             ContractChangeEntity entity = new ContractChangeEntity();
 
             Byte[] dataArray = StrUtil.StrToBytes(msg);
-            using (MemoryStream file = new MemoryStream(dataArray))
-            using (XmlTextReader doc = new XmlTextReader(file))
+            using (MemoryStream ms = new MemoryStream(dataArray))
+            using (XmlTextReader reader = new XmlTextReader(ms))
             {
                 // Turning off the resolver stops the reader from fetching external DTDs or
                 // entities named in the message.
-                doc.XmlResolver = null;
-                doc.DtdProcessing = DtdProcessing.Prohibit;
-                XmlUtil nodes = new XmlUtil(doc);
+                reader.XmlResolver = null;
+                reader.DtdProcessing = DtdProcessing.Prohibit;
+                XmlUtil nodes = new XmlUtil(reader);
                 while (nodes.Read())
                 {
                     // Only direct children of the root element count; deeper elements and the root
                     // itself are skipped. An element name that is not listed below is ignored. If
                     // a name appears more than once, the last value wins.
-                    if (doc.NodeType == XmlNodeType.Element && doc.Depth == 1)
+                    if (reader.NodeType == XmlNodeType.Element && reader.Depth == 1)
                     {
-                        if (doc.Name == "subdate"){
+                        if (reader.Name == "subdate"){
                             // ReadElementContentAsString returns "" for an empty element. That
                             // differs from an absent element, which leaves the field null. Each
                             // ReadElementContentAs call also moves the reader past the element's
                             // end tag.
-                            entity.subdate = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "outid"){
-                            entity.outid = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "chgtype"){
-                            entity.chgtype = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "contracttype"){
-                            entity.contracttype = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "custno"){
-                            entity.custno = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "corpno"){
-                            entity.corpno = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "feeitem"){
-                            entity.feeitem = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "contractno"){
-                            entity.contractno = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "bankno"){
-                            entity.bankno = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "acctno"){
-                            entity.acctno = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "oribankno"){
-                            entity.oribankno = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "oriacctno"){
-                            entity.oriacctno = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "acctname"){
-                            entity.acctname = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "currency"){
-                            entity.currency = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "oncelimit"){
+                            entity.subdate = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "outid"){
+                            entity.outid = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "chgtype"){
+                            entity.chgtype = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "contracttype"){
+                            entity.contracttype = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "custno"){
+                            entity.custno = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "corpno"){
+                            entity.corpno = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "feeitem"){
+                            entity.feeitem = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "contractno"){
+                            entity.contractno = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "bankno"){
+                            entity.bankno = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "acctno"){
+                            entity.acctno = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "oribankno"){
+                            entity.oribankno = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "oriacctno"){
+                            entity.oriacctno = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "acctname"){
+                            entity.acctname = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "currency"){
+                            entity.currency = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "oncelimit"){
                             // The typed reads use XML schema number rules, so the value must use a
                             // dot as the decimal separator and have no grouping. Empty or
                             // non-numeric content throws, and the exception leaves this method.
-                            entity.oncelimit = doc.ReadElementContentAsDecimal();
-                        } else if (doc.Name == "monthnumlimit"){
+                            entity.oncelimit = reader.ReadElementContentAsDecimal();
+                        } else if (reader.Name == "monthnumlimit"){
                             // The value must fit in Int32, or this throws.
-                            entity.monthnumlimit = doc.ReadElementContentAsInt();
-                        } else if (doc.Name == "monthlimit"){
-                            entity.monthlimit = doc.ReadElementContentAsDecimal();
-                        } else if (doc.Name == "duedate"){
-                            entity.duedate = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "signdate"){
-                            entity.signdate = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "effectdate"){
-                            entity.effectdate = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "payername"){
-                            entity.payername = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "payerid"){
-                            entity.payerid = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "payeridtype"){
-                            entity.payeridtype = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "tel"){
-                            entity.tel = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "addr"){
-                            entity.addr = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "memo"){
-                            entity.memo = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "hkcard"){
-                            entity.hkcard = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "hkcurrency"){
-                            entity.hkcurrency = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "hkbankno"){
-                            entity.hkbankno = doc.ReadElementContentAsString();
-                        } else if (doc.Name == "hkengname"){
-                            entity.hkengname = doc.ReadElementContentAsString();
+                            entity.monthnumlimit = reader.ReadElementContentAsInt();
+                        } else if (reader.Name == "monthlimit"){
+                            entity.monthlimit = reader.ReadElementContentAsDecimal();
+                        } else if (reader.Name == "duedate"){
+                            entity.duedate = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "signdate"){
+                            entity.signdate = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "effectdate"){
+                            entity.effectdate = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "payername"){
+                            entity.payername = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "payerid"){
+                            entity.payerid = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "payeridtype"){
+                            entity.payeridtype = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "tel"){
+                            entity.tel = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "addr"){
+                            entity.addr = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "memo"){
+                            entity.memo = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "hkcard"){
+                            entity.hkcard = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "hkcurrency"){
+                            entity.hkcurrency = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "hkbankno"){
+                            entity.hkbankno = reader.ReadElementContentAsString();
+                        } else if (reader.Name == "hkengname"){
+                            entity.hkengname = reader.ReadElementContentAsString();
                         }
                     }
                 }
