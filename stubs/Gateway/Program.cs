@@ -56,17 +56,19 @@ namespace Gateway
             }
             catch (Exception) { }
 
+            // The post does not say whether the body is encrypted: read it decrypted, else as it was sent.
             XElement request = null;
-            try
-            {
-                byte[] body = StrUtil.strToToHexByte(fields["msgbody"] ?? "");
-                try { body = Encryptor.Decrypt(body, Path.Combine(Certs, "bank.pfx"), Password); }
-                catch (Exception) { }
-                if (zip)
-                    body = Zipper.DeCompress(body);
-                request = XDocument.Parse(StrUtil.BytesToStr(body)).Root;
-            }
-            catch (Exception) { }
+            byte[] sent = StrUtil.strToToHexByte(fields["msgbody"] ?? "");
+            foreach (bool decrypt in new[] { true, false })
+                if (request == null)
+                    try
+                    {
+                        byte[] body = decrypt ? Encryptor.Decrypt(sent, Path.Combine(Certs, "bank.pfx"), Password) : sent;
+                        if (zip)
+                            body = Zipper.DeCompress(body);
+                        request = XDocument.Parse(StrUtil.BytesToStr(body)).Root;
+                    }
+                    catch (Exception) { }
 
             string status = verified && request != null ? "0" : "1";
             string procode = !verified ? "9001" : request == null ? "9002" : "0000";

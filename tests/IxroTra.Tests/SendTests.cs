@@ -56,6 +56,15 @@ namespace IxroTra.Tests
         }
 
         [Fact]
+        public void UnencryptedRequestIsAccepted()
+        {
+            var response = new AcctVerifyResponse();
+            new MsgSender(Header("1", true), Account(), Params(encrypt: false)).Send(response);
+            Assert.Equal("0", response.status);
+            Assert.Equal("Zhang & San", response.acctname);
+        }
+
+        [Fact]
         public void RequestSignedWithTheWrongKeyIsRefused()
         {
             var response = new AcctVerifyResponse();
